@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayTest : MonoBehaviour
+{
+    // Use this for initialization
+    void Start ()
+    {
+        if (FindObjectOfType<Game>() == null)
+        {
+            gameObject.AddComponent<Game>();
+        }
+        Destroy(this);
+    }
+}

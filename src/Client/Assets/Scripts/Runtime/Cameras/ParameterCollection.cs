@@ -1,0 +1,18 @@
+using UnityEngine;
+
+//================================================================
+/**
+* @class ParameterCollection
+* @brief Collection of scriptable parameters.
+* 
+* Acts as a central location for positional values and other
+* various tunable parameters with scene scope.
+* export:camera:06
+*/
+//================================================================
+public static class ParameterCollection
+{
+	public static float MENU_ROUTE_PREVIEW_DISTANCE = 25f;
+
+	public static float MENU_WORKSHOP_HEIGHT = 12f;
+}

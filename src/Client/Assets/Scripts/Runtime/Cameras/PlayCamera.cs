@@ -1,0 +1,32 @@
+using UnityEngine;
+
+//================================================================
+/**
+* @class PlayCamera
+*
+* @brief Camera behaviors while in play mode.
+*
+* Follows the player using the attached FollowCamera.
+* export:camera:02
+*/
+//================================================================
+public class PlayCamera : CameraBase
+{
+    FollowCamera followCamera { get; set; }
+	protected override void OnInitialize()
+	{
+        followCamera = GetComponent<FollowCamera>();
+        followCamera.Initialize();
+        SetTarget(PlayerManager.player.playerTransform);
+	}
+
+    public void SetTarget(Transform target)
+    {
+        followCamera.SetTarget(target);
+    }
+
+    public void SetRotation(float headingRotation)
+    {
+        followCamera.SetRotation(headingRotation);
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public static class Extensions {
+	public static T GetComponent<T>(this GameObject target, bool createIfNotFound) where T : Component {
+		if (target == null) {
+			throw new System.NullReferenceException ("Target must not be null when calling GetComponent<T>.");
+		}
+
+		T returnComponent = target.GetComponent<T> ();
+
+		if (returnComponent == null && createIfNotFound) {
+			returnComponent = target.AddComponent<T> ();
+		}
+
+		return returnComponent;
+	}
+
+	public static Transform FindTransformByNameInHierarchy (this Transform root, string name) {
+		Transform result = null;
+
+		for (int i = 0; i < root.childCount; i++) {
+			result = root.GetChild (i);
+			if (result.name == name) {
+				return result;
+			}
+
+			// continue search down the hierarchy
+			Transform childResult = FindTransformByNameInHierarchy (result, name);
+			if (childResult != null) {
+				return childResult;
+			}
+		}
+		// nothing found
+		return null;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EventAnimation : MonoBehaviour, ITrackEvent
+{
+    public void TriggerEvent(Impact unusedImpact)
+    {
+    }
+}
