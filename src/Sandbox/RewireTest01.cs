@@ -3,7 +3,7 @@ using Rewired;
 
 public class RewireTest01 : MonoBehaviour
 {
-	private Player m_player;
+	private Rewired.Player m_player;
 
 	void Start ()
 	{

@@ -23,6 +23,7 @@ public class InputManager : Manager<InputManager>
 	public enum InputType
 	{
 		TouchOrMouse,
+		Direct = TouchOrMouse,
 		Controller,
 		Debug
 	}

@@ -40,7 +40,7 @@ public class TrackCollectible : VehicleTrigger
         if (!m_isCollected)
         {
             m_isCollected = true;
-            PelneviaIndustries.Console.LogMessage("Collected 'TrackCollectible' of type [not implemented].", ConsoleCategory.Gameplay, this);
+            Console.LogMessage("Collected 'TrackCollectible' of type [not implemented].", ConsoleCategory.Gameplay, this);
         }
     }
 }

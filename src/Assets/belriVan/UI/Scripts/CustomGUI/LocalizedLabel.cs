@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class LocalizedLabel : MonoBehaviour
+public class LocalizedLabel : MonoBehaviour, ILocalizable
 {
     [SerializeField]
     private string m_locaKeyString = string.Empty;

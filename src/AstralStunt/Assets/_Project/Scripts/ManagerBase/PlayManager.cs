@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
+using PelneviaIndustries;
 
 /// <summary>
 /// Manages and organizes all aspects of a track run from initialisation to finish, including loading/unloading scenes, and setting up the track & player.

@@ -8,7 +8,8 @@ public class InputMethod_UI : InputMethod
 		Constant,
 		ConstantInverse,
 		DragTouchCentered,
-		DragPlayerCentered
+		DragPlayerCentered,
+		DirectClick = DragPlayerCentered
 	}
 
     //UI Elements == object references to bind to

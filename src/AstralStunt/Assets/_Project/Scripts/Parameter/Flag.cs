@@ -1,0 +1,5 @@
+public enum Flag
+{
+    no = 0,
+    yes = 1
+}

@@ -1,0 +1,11 @@
+public enum ConsoleCategory {
+	Default,
+	Audio,
+	Database,
+	Events,
+	GameStates,
+	Graphics,
+	SaveGame,
+	Input,
+	Gameplay
+}

@@ -1,0 +1,9 @@
+namespace Factorys
+{
+    using UnityEngine;
+
+    public class TrackParameter
+    {
+        public GameObject m_prefab;
+    }
+}

@@ -1,0 +1,283 @@
+// Part of the stand-in engine (Unity can't be had here): the host's touch on the UI as Unity's input module and
+// ExecuteEvents deliver it (pointer down/up/click, drag, submit to an active GameObject named by the host) and the texts shown.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace StandIn
+{
+	public static partial class Host
+	{
+		// by the object named: the object that took its pointer down, until the pointer up
+		static readonly Dictionary<GameObject, GameObject> s_pressed = new Dictionary<GameObject, GameObject>();
+
+		#region Delivery
+
+		public static bool PointerDown(string name)
+		{
+			GameObject go = FindUI(name);
+			if (!Reachable(go))
+			{
+				return false;
+			}
+			PointerEventData data = Pointer(go);
+			GameObject down = ExecuteHierarchy<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+			s_pressed[go] = down ?? HandlerOf<IPointerClickHandler>(go);
+			return down != null;
+		}
+
+		// the release goes to the object that took the press, as in Unity, even if raycasts no longer reach it
+		public static bool PointerUp(string name)
+		{
+			GameObject go = FindUI(name);
+			GameObject pressed;
+			if (go != null && s_pressed.TryGetValue(go, out pressed))
+			{
+				s_pressed.Remove(go);
+				PointerEventData data = Pointer(go);
+				return pressed != null && Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+			}
+			if (!Reachable(go))
+			{
+				return false;
+			}
+			PointerEventData up = Pointer(go);
+			return ExecuteHierarchy<IPointerUpHandler>(go, h => h.OnPointerUp(up)) != null;
+		}
+
+		// a tap: down, up on the object that took the down, and a click if that is the click handler there
+		public static bool Press(string name)
+		{
+			GameObject go = FindUI(name);
+			if (!Reachable(go))
+			{
+				return false;
+			}
+			s_pressed.Remove(go);
+			PointerEventData data = Pointer(go);
+			GameObject down = ExecuteHierarchy<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+			GameObject press = down ?? HandlerOf<IPointerClickHandler>(go);
+			bool up = press != null && Execute<IPointerUpHandler>(press, h => h.OnPointerUp(data));
+			bool click = press != null && press == HandlerOf<IPointerClickHandler>(go) && Execute<IPointerClickHandler>(press, h => h.OnPointerClick(data));
+			return down != null || up || click;
+		}
+
+		// a touch that moves by delta in one step: down, initialize-potential-drag, begin drag, drag, up, end drag (Unity's
+		// order); the drag events go to the drag handler found from the object, and a drag gives no click
+		public static bool Drag(string name, Vector2 delta)
+		{
+			GameObject go = FindUI(name);
+			if (!Reachable(go))
+			{
+				return false;
+			}
+			s_pressed.Remove(go);
+			PointerEventData data = Pointer(go);
+			GameObject down = ExecuteHierarchy<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+			GameObject press = down ?? HandlerOf<IPointerClickHandler>(go);
+			GameObject drag = HandlerOf<IDragHandler>(go);
+			bool delivered = down != null;
+			if (drag != null)
+			{
+				delivered |= Execute<IInitializePotentialDragHandler>(drag, h => h.OnInitializePotentialDrag(data));
+				data.position = data.position + delta;
+				data.delta = delta;
+				Input.mousePosition = new Vector3(data.position.x, data.position.y, 0f);
+				// a press on another object than the dragged one is released when the drag begins
+				if (press != null && press != drag)
+				{
+					delivered |= Execute<IPointerUpHandler>(press, h => h.OnPointerUp(data));
+					press = null;
+				}
+				delivered |= Execute<IBeginDragHandler>(drag, h => h.OnBeginDrag(data));
+				delivered |= Execute<IDragHandler>(drag, h => h.OnDrag(data));
+			}
+			if (press != null)
+			{
+				delivered |= Execute<IPointerUpHandler>(press, h => h.OnPointerUp(data));
+			}
+			if (drag != null)
+			{
+				delivered |= Execute<IEndDragHandler>(drag, h => h.OnEndDrag(data));
+			}
+			return delivered;
+		}
+
+		public static bool Submit(string name)
+		{
+			GameObject go = FindUI(name);
+			if (!Reachable(go))
+			{
+				return false;
+			}
+			var data = new BaseEventData();
+			return ExecuteHierarchy<ISubmitHandler>(go, h => h.OnSubmit(data)) != null;
+		}
+
+		// the active in-world object of that name, one under a canvas first
+		static GameObject FindUI(string name)
+		{
+			GameObject found = null;
+			foreach (GameObject go in World.Objects())
+			{
+				if (go.name == name && go.activeInHierarchy)
+				{
+					if (Canvas.Of(go.transform) != null)
+					{
+						return go;
+					}
+					found = found ?? go;
+				}
+			}
+			return found;
+		}
+
+		// Unity's raycaster skips what an enabled CanvasGroup on it or above it keeps from blocking raycasts
+		static bool Reachable(GameObject go)
+		{
+			if (go == null)
+			{
+				return false;
+			}
+			for (Transform t = go.transform; t != null; t = t.m_parent)
+			{
+				var group = t.gameObject.GetComponent<CanvasGroup>();
+				if (group != null && group.enabled && !group.blocksRaycasts)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		// the pointer at the middle of the object on screen, also as the mouse position
+		static PointerEventData Pointer(GameObject go)
+		{
+			Rect r = ScreenRect(go.transform);
+			var data = new PointerEventData { position = r.center };
+			Input.mousePosition = new Vector3(data.position.x, data.position.y, 0f);
+			return data;
+		}
+
+		static bool ShouldSend(Component c)
+		{
+			var b = c as Behaviour;
+			return !c.m_destroyed && (b == null || (b.enabled && b.gameObject.activeInHierarchy));
+		}
+
+		// the event to every component of go that handles it; an exception is logged, as Unity does
+		static bool Execute<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
+		{
+			bool handled = false;
+			foreach (Component c in go.m_components.ToArray())
+			{
+				var handler = c as T;
+				if (handler != null && ShouldSend(c))
+				{
+					handled = true;
+					try
+					{
+						call(handler);
+					}
+					catch (Exception e)
+					{
+						Debug.LogException(e, c);
+					}
+				}
+			}
+			return handled;
+		}
+
+		static GameObject HandlerOf<T>(GameObject go) where T : class, IEventSystemHandler
+		{
+			for (Transform t = go.transform; t != null; t = t.m_parent)
+			{
+				foreach (Component c in t.gameObject.m_components)
+				{
+					if (c is T && ShouldSend(c))
+					{
+						return t.gameObject;
+					}
+				}
+			}
+			return null;
+		}
+
+		// to the object or its nearest parent with a handler; the object that handled it, or null
+		static GameObject ExecuteHierarchy<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
+		{
+			GameObject target = HandlerOf<T>(go);
+			return target != null && Execute(target, call) ? target : null;
+		}
+
+		#endregion
+
+		#region Screen
+
+		// the object's rectangle in screen pixels: a root canvas is the screen; below it anchors, sizeDelta, pivot and
+		// anchoredPosition as RectTransform lays them out (scale and rotation left out); a plain Transform takes its parent's
+		internal static Rect ScreenRect(Transform t)
+		{
+			var screen = new Rect(0f, 0f, Screen.width, Screen.height);
+			var rect = t as RectTransform;
+			if (rect == null)
+			{
+				return t.m_parent == null ? screen : ScreenRect(t.m_parent);
+			}
+			var canvas = t.gameObject.GetComponent<Canvas>();
+			if (canvas != null && canvas.enabled && canvas.isRootCanvas)
+			{
+				return screen;
+			}
+			Rect parent = t.m_parent is RectTransform ? ScreenRect(t.m_parent) : screen;
+			float width = parent.width * (rect.m_anchorMax.x - rect.m_anchorMin.x) + rect.m_sizeDelta.x;
+			float height = parent.height * (rect.m_anchorMax.y - rect.m_anchorMin.y) + rect.m_sizeDelta.y;
+			float pivotX = parent.x + parent.width * (rect.m_anchorMin.x + (rect.m_anchorMax.x - rect.m_anchorMin.x) * rect.m_pivot.x) + rect.m_anchoredPosition.x;
+			float pivotY = parent.y + parent.height * (rect.m_anchorMin.y + (rect.m_anchorMax.y - rect.m_anchorMin.y) * rect.m_pivot.y) + rect.m_anchoredPosition.y;
+			return new Rect(pivotX - rect.m_pivot.x * width, pivotY - rect.m_pivot.y * height, width, height);
+		}
+
+		// "<name>: <text>" for each active object under an enabled canvas whose enabled Text shows something (not empty,
+		// not faded out by its colour or the CanvasGroups above it), in hierarchy order
+		public static List<string> ScreenTexts()
+		{
+			var lines = new List<string>();
+			foreach (GameObject go in World.Objects())
+			{
+				if (go.transform.m_parent == null)
+				{
+					CollectTexts(go, false, 1f, lines);
+				}
+			}
+			return lines;
+		}
+
+		static void CollectTexts(GameObject go, bool underCanvas, float alpha, List<string> lines)
+		{
+			if (!go.activeSelf)
+			{
+				return;
+			}
+			var canvas = go.GetComponent<Canvas>();
+			underCanvas |= canvas != null && canvas.enabled;
+			var group = go.GetComponent<CanvasGroup>();
+			if (group != null && group.enabled)
+			{
+				alpha *= group.alpha;
+			}
+			var text = go.GetComponent<Text>();
+			if (underCanvas && text != null && text.enabled && text.text.Trim().Length > 0 && alpha * text.color.a > 0f)
+			{
+				lines.Add(go.name + ": " + text.text);
+			}
+			foreach (Transform child in go.transform.m_children.ToArray())
+			{
+				CollectTexts(child.gameObject, underCanvas, alpha, lines);
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,31 @@
+// Stand-in for the Unity Analytics Heatmaps plug-in's HeatmapEvent (not to be had here): nothing is sent; each event is kept in a list in memory.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UnityAnalyticsHeatmap
+{
+	public static class HeatmapEvent
+	{
+		internal struct Sent
+		{
+			public string eventName;
+			public Vector3 position;
+			public float time;
+			public float rotation;
+			public Dictionary<string, object> options;
+		}
+
+		internal static readonly List<Sent> s_events = new List<Sent>();
+
+		public static void Send(string eventName, Vector3 v, float time, float rotation, Dictionary<string, object> options)
+		{
+			Sent e = new Sent();
+			e.eventName = eventName;
+			e.position = v;
+			e.time = time;
+			e.rotation = rotation;
+			e.options = options == null ? null : new Dictionary<string, object>(options);
+			s_events.Add(e);
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Vector4 (Unity can't be had here): the value type src passes to shaders.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Vector4
+	{
+		public float x;
+		public float y;
+		public float z;
+		public float w;
+
+		public Vector4(float x, float y, float z, float w)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+			this.w = w;
+		}
+
+		public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
+	}
+}
