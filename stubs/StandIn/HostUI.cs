@@ -116,13 +116,13 @@ namespace StandIn
 			return ExecuteHierarchy<ISubmitHandler>(go, h => h.OnSubmit(data)) != null;
 		}
 
-		// the active in-world object of that name, one under a canvas first
+		// the active in-world object of that name (or the end of its path, "Row/Next"), one under a canvas first
 		static GameObject FindUI(string name)
 		{
 			GameObject found = null;
 			foreach (GameObject go in World.Objects())
 			{
-				if (go.name == name && go.activeInHierarchy)
+				if ((go.name == name || World.PathOf(go.transform).EndsWith("/" + name)) && go.activeInHierarchy)
 				{
 					if (Canvas.Of(go.transform) != null)
 					{
@@ -239,7 +239,7 @@ namespace StandIn
 			return new Rect(pivotX - rect.m_pivot.x * width, pivotY - rect.m_pivot.y * height, width, height);
 		}
 
-		// "<name>: <text>" for each active object under an enabled canvas whose enabled Text shows something (not empty,
+		// "<path>: <text>" (the path below the root canvas) for each active object under an enabled canvas whose enabled Text shows something (not empty,
 		// not faded out by its colour or the CanvasGroups above it), in hierarchy order
 		public static List<string> ScreenTexts()
 		{
@@ -248,18 +248,19 @@ namespace StandIn
 			{
 				if (go.transform.m_parent == null)
 				{
-					CollectTexts(go, false, 1f, lines);
+					CollectTexts(go, "", false, 1f, lines);
 				}
 			}
 			return lines;
 		}
 
-		static void CollectTexts(GameObject go, bool underCanvas, float alpha, List<string> lines)
+		static void CollectTexts(GameObject go, string path, bool underCanvas, float alpha, List<string> lines)
 		{
 			if (!go.activeSelf)
 			{
 				return;
 			}
+			string childPath = underCanvas ? path + go.name + "/" : "";
 			var canvas = go.GetComponent<Canvas>();
 			underCanvas |= canvas != null && canvas.enabled;
 			var group = go.GetComponent<CanvasGroup>();
@@ -270,11 +271,11 @@ namespace StandIn
 			var text = go.GetComponent<Text>();
 			if (underCanvas && text != null && text.enabled && text.text.Trim().Length > 0 && alpha * text.color.a > 0f)
 			{
-				lines.Add(go.name + ": " + text.text);
+				lines.Add(path + go.name + ": " + text.text);
 			}
 			foreach (Transform child in go.transform.m_children.ToArray())
 			{
-				CollectTexts(child.gameObject, underCanvas, alpha, lines);
+				CollectTexts(child.gameObject, childPath, underCanvas, alpha, lines);
 			}
 		}
 

@@ -71,12 +71,15 @@ namespace UnityEngine
 
 		internal Component AddComponent(Type type)
 		{
-			foreach (CustomAttributeData required in type.GetCustomAttributesData())
+			for (Type t = type; t != typeof(Component); t = t.BaseType)
 			{
-				if (required.AttributeType.Name == "RequireComponent" && required.ConstructorArguments[0].Value is Type requiredType
-					&& requiredType != type && GetComponent(requiredType) == null)
+				foreach (CustomAttributeData required in t.GetCustomAttributesData())
 				{
-					AddComponent(requiredType);
+					if (required.AttributeType.Name == "RequireComponent" && required.ConstructorArguments[0].Value is Type requiredType
+						&& requiredType != type && GetComponent(requiredType) == null)
+					{
+						AddComponent(requiredType);
+					}
 				}
 			}
 			if (type == typeof(RectTransform))
