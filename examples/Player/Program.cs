@@ -48,7 +48,7 @@ static class Program
 				case "screen":
 					foreach (string shown in Host.ScreenTexts())
 					{
-						System.Console.WriteLine("  " + shown);
+						System.Console.WriteLine("  " + shown.Replace("\n", "\\n"));
 					}
 					break;
 				case "quit":

@@ -2,6 +2,7 @@
 // ExecuteEvents deliver it (pointer down/up/click, drag, submit to an active GameObject named by the host) and the texts shown.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -116,22 +117,27 @@ namespace StandIn
 			return ExecuteHierarchy<ISubmitHandler>(go, h => h.OnSubmit(data)) != null;
 		}
 
-		// the active in-world object of that name (or the end of its path, "Row/Next"), one under a canvas first
+		// the active in-world object of that name (or the end of its path, "Row/Next"; "Name[1]" the second of that name),
+		// one under a canvas first
 		static GameObject FindUI(string name)
 		{
-			GameObject found = null;
+			int index = 0;
+			int bracket = name.EndsWith("]") ? name.LastIndexOf('[') : -1;
+			if (bracket > 0 && int.TryParse(name.Substring(bracket + 1, name.Length - bracket - 2), out index))
+			{
+				name = name.Substring(0, bracket);
+			}
+			var found = new List<GameObject>();
 			foreach (GameObject go in World.Objects())
 			{
 				if ((go.name == name || World.PathOf(go.transform).EndsWith("/" + name)) && go.activeInHierarchy)
 				{
-					if (Canvas.Of(go.transform) != null)
-					{
-						return go;
-					}
-					found = found ?? go;
+					found.Add(go);
 				}
 			}
-			return found;
+			// a stable order: the objects under a canvas first, each group in hierarchy order
+			found = found.FindAll(go => Canvas.Of(go.transform) != null).Concat(found.FindAll(go => Canvas.Of(go.transform) == null)).ToList();
+			return index < found.Count ? found[index] : null;
 		}
 
 		// Unity's raycaster skips what an enabled CanvasGroup on it or above it keeps from blocking raycasts

@@ -41,7 +41,7 @@ namespace SaveGame
 			string[] parameters = data.Split (new char[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			
 			// get all configurable fields in parameters
-			FieldInfo[] fields = parameter.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			FieldInfo[] fields = parameter.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 
 			// which field can be set by which parameter?
 			for (int i = 0; i < fields.Length; i++) {
@@ -115,7 +115,7 @@ namespace SaveGame
 		protected string Params2String (BaseParameter parameter)
 		{
 			StringBuilder builder = Strings.GetStringBuilder ();
-			FieldInfo[] parameters = parameter.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			FieldInfo[] parameters = parameter.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 
 			for (int i = 0; i < parameters.Length; i++) {
 				Type fieldType = parameters [i].FieldType; // for convenience

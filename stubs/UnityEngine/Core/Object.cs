@@ -240,7 +240,8 @@ namespace UnityEngine
 			}
 			if (type.IsSerializable || type.IsValueType)
 			{
-				object copy = type.IsValueType ? value : Activator.CreateInstance(type, true);
+				object copy = type.IsValueType ? value : type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+					? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 				for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
 				{
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -287,7 +287,8 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
-			Write("Exception: ", exception.GetType().Name + ": " + exception.Message);
+			Write("Exception: ", exception.GetType().Name + ": " + exception.Message
+				+ (Environment.GetEnvironmentVariable("ASTRALSTUNT_TRACE") == null ? "" : "\n" + exception.StackTrace));
 		}
 
 		public static void LogException(Exception exception, Object context)

@@ -44,7 +44,7 @@ public class Version : MonoBehaviour
 				BuildNumber = buildBase * 10000 + buildDays;
 				FullVersion = fullTxt;
 
-				ReadDate( split[3] );
+				ReadDate( split[4] );
 
 				return true;
 			}

@@ -7,7 +7,7 @@ public class PlayTest : MonoBehaviour
     {
         if (FindObjectOfType<Game>() == null)
         {
-            gameObject.AddComponent<Game>();
+            gameObject.AddComponent<Game>().SetEditorTestMode();
         }
         Destroy(this);
     }
