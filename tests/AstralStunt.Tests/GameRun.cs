@@ -45,8 +45,10 @@ namespace AstralStunt.Tests
 			Start();
 		}
 
-		// the game's static state is what a new process starts with: every static field back to its initial value
-		static void ResetGameStatics()
+		// the game's static state is what a new process starts with: every static field back to its first value
+		static readonly List<KeyValuePair<FieldInfo, object>> s_firstStatics = FirstStatics();
+
+		static List<KeyValuePair<FieldInfo, object>> FirstStatics()
 		{
 			var types = new HashSet<Type>();
 			foreach (Type t in typeof(Game).Assembly.GetTypes())
@@ -56,16 +58,25 @@ namespace AstralStunt.Tests
 					types.Add(b);
 				}
 			}
-			foreach (Type t in types.Where(t => !t.ContainsGenericParameters))
+			var statics = new List<KeyValuePair<FieldInfo, object>>();
+			foreach (Type t in types)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (!f.IsLiteral && !f.IsInitOnly)
 					{
-						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+						statics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
 					}
 				}
-				t.TypeInitializer?.Invoke(null, null);
+			}
+			return statics;
+		}
+
+		static void ResetGameStatics()
+		{
+			foreach (var first in s_firstStatics)
+			{
+				first.Key.SetValue(null, first.Value);
 			}
 		}
 
@@ -79,14 +90,25 @@ namespace AstralStunt.Tests
 			Assert.True(Host.Press(name), name + " can't be reached");
 		}
 
-		public List<string> Screen()
+		// what the screen shows: the texts of the active UI
+		public List<string> Texts()
 		{
-			return Host.ScreenTexts().ToList();
+			return Host.ScreenTexts().Select(line => line.Substring(line.IndexOf(": ") + 2)).ToList();
 		}
 
-		public string Shown(string name)
+		// the text shown by the UI object at the end of that path, or null
+		public string Shown(string path)
 		{
-			return Screen().FirstOrDefault(line => line.StartsWith(name + ": "))?.Substring(name.Length + 2);
+			string line = Host.ScreenTexts().FirstOrDefault(l => l.Substring(0, l.IndexOf(": ")).EndsWith(path));
+			return line?.Substring(line.IndexOf(": ") + 2);
+		}
+
+		// from boot to the main menu, skipping the splash screen with the Return key
+		public void ToMainMenu()
+		{
+			Wait(0.1f);
+			Host.PressKey(KeyCode.Return);
+			Wait(2f);
 		}
 
 		public void Dispose()
