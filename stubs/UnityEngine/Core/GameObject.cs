@@ -182,16 +182,16 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
+		// the object itself always, its children only while active unless includeInactive
 		static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
 		{
-			if (!includeInactive && !go.activeInHierarchy)
-			{
-				return;
-			}
 			list.AddRange(go.GetComponents<T>());
 			foreach (Transform child in go.m_transform.m_children)
 			{
-				Collect(child.gameObject, includeInactive, list);
+				if (includeInactive || child.gameObject.activeInHierarchy)
+				{
+					Collect(child.gameObject, includeInactive, list);
+				}
 			}
 		}
 
