@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -134,6 +136,71 @@ namespace AstralStunt.Tests
 				run.Wait(0.5f);
 				Assert.Equal("Input: TouchOrMouse", run.Shown("InputLabel"));
 				Assert.IsType<InputMethod_UI>(InputManager.input);
+			}
+		}
+	
+		static float[] MeterBars()
+		{
+			var bars = new List<float>();
+			foreach (string row in new[] { "Speed", "Acceleration", "Brakes", "Grip", "Handling" })
+			{
+				bars.Add(((RectTransform)GameObject.Find(row + "_meter").transform.Find("Bar")).anchorMax.x);
+			}
+			return bars.ToArray();
+		}
+
+		[Fact]
+		public void WorkshopBuildsTheBikeFromItsPartsAndSwitchingAPartRebuildsIt()
+		{
+			using (var run = new GameRun())
+			{
+				run.ToMainMenu();
+				run.Press("WorkshopButton");
+				run.Wait(2f);
+				Transform bike = PlayerManager.player.playerTransform;
+				Assert.True(bike.gameObject.activeInHierarchy);
+				Assert.Equal(18, bike.GetComponentInChildren<SkinnedMeshRenderer>().sharedMesh.vertexCount);
+				Assert.DoesNotContain(Host.Log, line => line.Contains("Invalid mesh name"));
+				Assert.Equal("Touring", run.Shown("Frame_partSelection/Part"));
+				float[] bars = MeterBars();
+
+				run.Press("Frame_partSelection/Next");
+				run.Wait(0.5f);
+				Assert.Equal("Cross", run.Shown("Frame_partSelection/Part"));
+				Assert.Equal("FR_CROSS", PlayerManager.player.activeVehicleParams.GetPart(0));
+				Assert.True(bike == null, "the old bike is destroyed");
+				Assert.NotEqual(bars, MeterBars());
+
+				run.Press("CloseButton");
+				run.Wait(1f);
+				Assert.Null(run.Shown("Frame_partSelection/Part"));
+				Assert.Equal("Workshop", run.Shown("WorkshopButton/Label"));
+			}
+		}
+
+		[Fact]
+		public void RouteOverviewShowsOnePointPerSectionAndAPointEntersPlay()
+		{
+			using (var run = new GameRun())
+			{
+				run.ToMainMenu();
+				run.Press("RouteArea");
+				run.Wait(1.5f);
+				Assert.Equal(2, run.Texts().Count(text => text == "Section"));
+				run.Press("CloseButton");
+				run.Wait(1f);
+				Assert.Equal(0, run.Texts().Count(text => text == "Section"));
+
+				run.Press("RouteArea");
+				run.Wait(1.5f);
+				run.Press("SectionPoint(Clone)[1]");
+				run.Wait(1f);
+				Assert.Equal("Coast_2", RouteManager.GetCurrentSectionScene());
+				Assert.True(CameraManager.playCamera.gameObject.activeInHierarchy);
+				Assert.False(CameraManager.menuCamera.gameObject.activeInHierarchy);
+				Assert.NotNull(PlayerManager.player.playerTransform);
+				Assert.NotNull(PlayerManager.player.ragDollTransform);
+				Assert.Contains("Error: Scene 'Coast_2' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.", Host.Log);
 			}
 		}
 	}
