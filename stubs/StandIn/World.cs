@@ -283,11 +283,6 @@ namespace StandIn
 			return found;
 		}
 
-		internal static bool HasMessage(Component c, string name, int parameters)
-		{
-			return FindMessage(c.GetType(), name, parameters) != null;
-		}
-
 		// calls a Unity message on a component if it has one; an exception is logged, as Unity does, and the frame goes on
 		internal static object Send(object c, string name, params object[] args)
 		{
