@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Rigidbody (Unity can't be had here): a body that Physics.Step moves by its velocity each
-// fixed step, with gravity when useGravity; forces change the velocity, nothing else is simulated.
+// fixed step, with gravity when useGravity; nothing else is simulated.
 namespace UnityEngine
 {
 	public class Rigidbody : Component
@@ -23,13 +23,13 @@ namespace UnityEngine
 			set { m_angularVelocity = value; }
 		}
 
-		public bool isKinematic
+		internal bool isKinematic
 		{
 			get { return m_isKinematic; }
 			set { m_isKinematic = value; }
 		}
 
-		public bool useGravity
+		internal bool useGravity
 		{
 			get { return m_useGravity; }
 			set { m_useGravity = value; }
@@ -44,27 +44,12 @@ namespace UnityEngine
 		public Vector3 position
 		{
 			get { return transform.position; }
-			set { transform.position = value; }
 		}
 
 		public Quaternion rotation
 		{
 			get { return transform.rotation; }
 			set { transform.rotation = value; }
-		}
-
-		// ForceMode.Force: the force acts for one fixed step
-		public void AddForce(Vector3 force)
-		{
-			if (!m_isKinematic)
-			{
-				m_velocity = m_velocity + force * (Time.fixedDeltaTime / m_mass);
-			}
-		}
-
-		public void MovePosition(Vector3 position)
-		{
-			transform.position = position;
 		}
 	}
 }
