@@ -111,6 +111,16 @@ namespace AstralStunt.Tests
 			Wait(2f);
 		}
 
+		// from the main menu to the route overview, then the route's section point number `section`
+		public void EnterSection(int section = 0)
+		{
+			ToMainMenu();
+			Press("RouteArea");
+			Wait(1.5f);
+			Press("SectionPoint(Clone)[" + section + "]");
+			Wait(1f);
+		}
+
 		public void Dispose()
 		{
 			if (Directory.Exists(DataPath))

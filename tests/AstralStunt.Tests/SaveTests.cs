@@ -80,5 +80,31 @@ namespace AstralStunt.Tests
 				Assert.Equal(InputMethod_UI.UIControlMode.ConstantInverse, SaveManager.Settings.Current.inputUI_Mode);
 			}
 		}
+
+		[Fact]
+		public void BestTimeOfASectionIsTheBestOfTheNextRun()
+		{
+			TestSection.Write("Coast_1", "Bay", finish: 15f);
+			try
+			{
+				using (var run = new GameRun())
+				{
+					run.EnterSection();
+					Host.PointerDown("AccelerateButton");
+					run.Wait(5f);
+					Host.PointerUp("AccelerateButton");
+					float best = GameTime.trackTime;
+					Assert.InRange(best, 2f, 4.5f);
+
+					run.Restart();
+					run.EnterSection();
+					Assert.StartsWith("Time: 0.0\nBest: " + best.ToString("0.0") + "<", run.Shown("LiveTime/TimeLabel"));
+				}
+			}
+			finally
+			{
+				TestSection.Delete();
+			}
+		}
 	}
 }
