@@ -9,8 +9,6 @@ namespace UnityEngine
 		private float m_aspect;
 
 		public float fieldOfView { get; internal set; } = 60f;
-		internal float nearClipPlane { get; set; } = 0.3f;
-		internal float farClipPlane { get; set; } = 1000f;
 		// Width over height of the screen unless set.
 		internal float aspect { get { return m_aspect > 0f ? m_aspect : (float)Screen.width / Screen.height; } set { m_aspect = value; } }
 
@@ -39,12 +37,6 @@ namespace UnityEngine
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
-		}
-
-		internal Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 viewport = WorldToViewportPoint(position);
-			return new Vector3(viewport.x * Screen.width, viewport.y * Screen.height, viewport.z);
 		}
 
 		internal Vector3 ViewportToWorldPoint(Vector3 position)
