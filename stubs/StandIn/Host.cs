@@ -75,19 +75,6 @@ namespace StandIn
 			Screen.height = height;
 		}
 
-		// the active GameObject with that name, or null
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in World.Objects())
-			{
-				if (go.name == name && go.activeInHierarchy)
-				{
-					return go;
-				}
-			}
-			return null;
-		}
-
 		// a fresh start of the program: the world, time, input, loaded assets and scenes are dropped, PlayerPrefs read again
 		public static void Reset()
 		{

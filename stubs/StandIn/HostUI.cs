@@ -16,6 +16,14 @@ namespace StandIn
 
 		#region Delivery
 
+		// the start of a touch on a reachable object: the pointer down, and the object that took the press (the down's
+		// handler, or the click handler where nothing took the down)
+		static GameObject Touch(GameObject go, PointerEventData data, out GameObject down)
+		{
+			down = ExecuteHierarchy<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+			return down ?? HandlerOf<IPointerClickHandler>(go);
+		}
+
 		public static bool PointerDown(string name)
 		{
 			GameObject go = FindUI(name);
@@ -23,9 +31,8 @@ namespace StandIn
 			{
 				return false;
 			}
-			PointerEventData data = Pointer(go);
-			GameObject down = ExecuteHierarchy<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-			s_pressed[go] = down ?? HandlerOf<IPointerClickHandler>(go);
+			GameObject down;
+			s_pressed[go] = Touch(go, Pointer(go), out down);
 			return down != null;
 		}
 
@@ -58,8 +65,8 @@ namespace StandIn
 			}
 			s_pressed.Remove(go);
 			PointerEventData data = Pointer(go);
-			GameObject down = ExecuteHierarchy<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-			GameObject press = down ?? HandlerOf<IPointerClickHandler>(go);
+			GameObject down;
+			GameObject press = Touch(go, data, out down);
 			bool up = press != null && Execute<IPointerUpHandler>(press, h => h.OnPointerUp(data));
 			bool click = press != null && press == HandlerOf<IPointerClickHandler>(go) && Execute<IPointerClickHandler>(press, h => h.OnPointerClick(data));
 			return down != null || up || click;
@@ -76,8 +83,8 @@ namespace StandIn
 			}
 			s_pressed.Remove(go);
 			PointerEventData data = Pointer(go);
-			GameObject down = ExecuteHierarchy<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-			GameObject press = down ?? HandlerOf<IPointerClickHandler>(go);
+			GameObject down;
+			GameObject press = Touch(go, data, out down);
 			GameObject drag = HandlerOf<IDragHandler>(go);
 			bool delivered = down != null;
 			if (drag != null)

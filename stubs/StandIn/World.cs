@@ -40,11 +40,6 @@ namespace StandIn
 			}
 		}
 
-		internal static void SetScene(GameObject go, int scene)
-		{
-			AddTree(go, scene);
-		}
-
 		internal static void Register(Component c)
 		{
 			if (c is Behaviour b)

@@ -189,7 +189,7 @@ namespace UnityEngine
 				AttachTo(newParent);
 				if (newParent.gameObject.m_scene >= 0)
 				{
-					World.SetScene(gameObject, newParent.gameObject.m_scene);
+					World.AddTree(gameObject, newParent.gameObject.m_scene);
 				}
 			}
 			if (worldPositionStays)
