@@ -1,5 +1,7 @@
-// Stand-in for the Unity Analytics Heatmaps plug-in's HeatmapEvent (not to be had here): nothing is sent; each event is kept in a list in memory.
+// Stand-in for the Unity Analytics Heatmaps plug-in's HeatmapEvent (not to be had here): nothing is sent; each event is kept in a list in memory
+// and printed as one line.
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace UnityAnalyticsHeatmap
@@ -26,6 +28,8 @@ namespace UnityAnalyticsHeatmap
 			e.rotation = rotation;
 			e.options = options == null ? null : new Dictionary<string, object>(options);
 			s_events.Add(e);
+			Debug.Log("Heatmap event " + eventName + " at " + v + ", time " + time.ToString("0.00", CultureInfo.InvariantCulture)
+				+ ", rotation " + rotation.ToString("0", CultureInfo.InvariantCulture) + UnityEngine.Analytics.Analytics.Text(options));
 		}
 	}
 }

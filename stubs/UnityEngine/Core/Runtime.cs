@@ -181,10 +181,10 @@ namespace UnityEngine
 			}
 		}
 
-		// nothing is rendered, so there is nothing to capture
+		// nothing is rendered, so the shot is an empty placeholder file
 		public static void CaptureScreenshot(string filename, int superSize)
 		{
-			Debug.LogWarning("Screenshot " + filename + " not taken: the stand-in engine renders nothing.");
+			File.WriteAllBytes(filename, new byte[0]);
 		}
 
 		public static void Quit()

@@ -1,4 +1,5 @@
-// Stand-in for Unity 5.x Performance Reporting's UnityEngine.CrashLog.CrashReporting (Unity can't be had here): nothing is reported; Init keeps what it was given.
+// Stand-in for Unity 5.x Performance Reporting's UnityEngine.CrashLog.CrashReporting (Unity can't be had here): nothing is reported; Init keeps what it was given
+// and prints it as one line.
 namespace UnityEngine.CrashLog
 {
 	public static class CrashReporting
@@ -12,6 +13,7 @@ namespace UnityEngine.CrashLog
 			s_projectId = projectId;
 			s_version = version;
 			s_id = id;
+			Debug.Log("CrashReporting started for " + projectId + ", version " + version);
 		}
 	}
 }
