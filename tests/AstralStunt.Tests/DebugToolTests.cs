@@ -180,27 +180,17 @@ namespace AstralStunt.Tests
 		[Fact]
 		public void SpaceLoadsTheTestRouteWithoutPrintingAndTheEventGuiRemovesItself()
 		{
-			// the test route is written here: in Resources/Routes the main menu would take it as a third route, which has no preview
-			string route = Path.Combine(AppContext.BaseDirectory, "Resources", "Routes", "testRoute.json");
-			File.WriteAllText(route, "{\"type\": \"Route\", \"m_sceneNames\": [\"Test_1\"]}");
-			try
+			GameObject gui = null;
+			using (new GameRun(boot => { boot.AddComponent<TestLoadReferenceOnSO>(); gui = new GameObject("GUI"); gui.AddComponent<EventManager_GUI>(); }))
 			{
-				GameObject gui = null;
-				using (new GameRun(boot => { boot.AddComponent<TestLoadReferenceOnSO>(); gui = new GameObject("GUI"); gui.AddComponent<EventManager_GUI>(); }))
-				{
-					Assert.True(gui == null);
-					var test = UnityEngine.Object.FindObjectOfType<TestLoadReferenceOnSO>();
-					Assert.Null(Field(test, "prefab"));
-					Host.PressKey(KeyCode.Space);
-					var loaded = (Route)Field(test, "prefab");
-					Assert.Equal("testRoute", loaded.name);
-					Assert.Equal("Test_1", loaded.GetSectionSceneName(0));
-					Assert.Empty(Host.Log);
-				}
-			}
-			finally
-			{
-				File.Delete(route);
+				Assert.True(gui == null);
+				var test = UnityEngine.Object.FindObjectOfType<TestLoadReferenceOnSO>();
+				Assert.Null(Field(test, "prefab"));
+				Host.PressKey(KeyCode.Space);
+				var loaded = (Route)Field(test, "prefab");
+				Assert.Equal("testRoute", loaded.name);
+				Assert.Equal("Test_1", loaded.GetSectionSceneName(0));
+				Assert.Empty(Host.Log);
 			}
 		}
 	}

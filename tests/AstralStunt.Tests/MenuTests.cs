@@ -58,11 +58,14 @@ namespace AstralStunt.Tests
 				Assert.Equal(25f, CameraManager.menuCamera.transform.GetChild(0).localPosition.x, 3);
 				run.Press("ArrowRight");
 				run.Wait(1f);
+				Assert.Equal("testRoute(Clone)", RoutePreview.CurrentPreview.name);
+				run.Press("ArrowRight");
+				run.Wait(1f);
 				Assert.Equal(0, RouteManager.currentRoute);
 				Assert.Equal(0f, CameraManager.menuCamera.transform.GetChild(0).localPosition.x, 3);
 				run.Press("ArrowLeft");
 				run.Wait(1f);
-				Assert.Equal(1, RouteManager.currentRoute);
+				Assert.Equal(2, RouteManager.currentRoute);
 			}
 		}
 
