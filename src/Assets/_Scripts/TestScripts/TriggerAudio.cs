@@ -8,6 +8,7 @@ public class TriggerAudio : MonoBehaviour
 
 	private int m_loopIndex;
 
+	[SerializeField]
 	private AudioClipGroup m_triggeredGroup;
     private LoopAudioSource m_loopedSource;
 

@@ -41,6 +41,7 @@ namespace Audio
 
 		public void PlayLoop(AudioClip clip)
 		{
+			PlayLoop(clip, m_volume, m_crossfadeTime);
 		}
 
 		public void StopSound()
