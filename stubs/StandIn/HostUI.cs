@@ -13,6 +13,8 @@ namespace StandIn
 	{
 		// by the object named: the object that took its pointer down, until the pointer up
 		static readonly Dictionary<GameObject, GameObject> s_pressed = new Dictionary<GameObject, GameObject>();
+		// by the object named: the drag handler of a touch that Drag left down, with the touch's event data
+		static readonly Dictionary<GameObject, KeyValuePair<GameObject, PointerEventData>> s_dragged = new Dictionary<GameObject, KeyValuePair<GameObject, PointerEventData>>();
 
 		#region Delivery
 
@@ -32,11 +34,13 @@ namespace StandIn
 				return false;
 			}
 			GameObject down;
+			s_dragged.Remove(go);
 			s_pressed[go] = Touch(go, Pointer(go), out down);
 			return down != null;
 		}
 
-		// the release goes to the object that took the press, as in Unity, even if raycasts no longer reach it
+		// the release goes to the object that took the press, as in Unity, even if raycasts no longer reach it, and ends a
+		// drag that Drag began
 		public static bool PointerUp(string name)
 		{
 			GameObject go = FindUI(name);
@@ -44,8 +48,11 @@ namespace StandIn
 			if (go != null && s_pressed.TryGetValue(go, out pressed))
 			{
 				s_pressed.Remove(go);
-				PointerEventData data = Pointer(go);
-				return pressed != null && Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+				KeyValuePair<GameObject, PointerEventData> drag;
+				bool dragging = s_dragged.Remove(go, out drag);
+				PointerEventData data = dragging ? drag.Value : Pointer(go);
+				bool released = pressed != null && Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+				return (dragging && Execute<IEndDragHandler>(drag.Key, h => h.OnEndDrag(data))) || released;
 			}
 			if (!Reachable(go))
 			{
@@ -64,6 +71,7 @@ namespace StandIn
 				return false;
 			}
 			s_pressed.Remove(go);
+			s_dragged.Remove(go);
 			PointerEventData data = Pointer(go);
 			GameObject down;
 			GameObject press = Touch(go, data, out down);
@@ -72,16 +80,22 @@ namespace StandIn
 			return down != null || up || click;
 		}
 
-		// a touch that moves by delta in one step: down, initialize-potential-drag, begin drag, drag, up, end drag (Unity's
-		// order); the drag events go to the drag handler found from the object, and a drag gives no click
+		// a touch that moves by delta and stays down: down, initialize-potential-drag, begin drag, drag (Unity's order), or
+		// a drag of the touch a Drag on that object left down; the drag events go to the drag handler found from the object;
+		// PointerUp(name) releases the touch
 		public static bool Drag(string name, Vector2 delta)
 		{
 			GameObject go = FindUI(name);
+			KeyValuePair<GameObject, PointerEventData> held;
+			if (go != null && s_dragged.TryGetValue(go, out held))
+			{
+				Move(held.Value, delta);
+				return Execute<IDragHandler>(held.Key, h => h.OnDrag(held.Value));
+			}
 			if (!Reachable(go))
 			{
 				return false;
 			}
-			s_pressed.Remove(go);
 			PointerEventData data = Pointer(go);
 			GameObject down;
 			GameObject press = Touch(go, data, out down);
@@ -90,9 +104,7 @@ namespace StandIn
 			if (drag != null)
 			{
 				delivered |= Execute<IInitializePotentialDragHandler>(drag, h => h.OnInitializePotentialDrag(data));
-				data.position = data.position + delta;
-				data.delta = delta;
-				Input.mousePosition = new Vector3(data.position.x, data.position.y, 0f);
+				Move(data, delta);
 				// a press on another object than the dragged one is released when the drag begins
 				if (press != null && press != drag)
 				{
@@ -101,16 +113,17 @@ namespace StandIn
 				}
 				delivered |= Execute<IBeginDragHandler>(drag, h => h.OnBeginDrag(data));
 				delivered |= Execute<IDragHandler>(drag, h => h.OnDrag(data));
+				s_dragged[go] = new KeyValuePair<GameObject, PointerEventData>(drag, data);
 			}
-			if (press != null)
-			{
-				delivered |= Execute<IPointerUpHandler>(press, h => h.OnPointerUp(data));
-			}
-			if (drag != null)
-			{
-				delivered |= Execute<IEndDragHandler>(drag, h => h.OnEndDrag(data));
-			}
+			s_pressed[go] = press;
 			return delivered;
+		}
+
+		static void Move(PointerEventData data, Vector2 delta)
+		{
+			data.position = data.position + delta;
+			data.delta = delta;
+			Input.mousePosition = new Vector3(data.position.x, data.position.y, 0f);
 		}
 
 		public static bool Submit(string name)

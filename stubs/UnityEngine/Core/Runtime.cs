@@ -296,17 +296,24 @@ namespace UnityEngine
 			LogException(exception);
 		}
 
-		// nothing is drawn
+		// nothing is drawn; the last line is kept
+		internal static Vector3 s_lineStart;
+		internal static Vector3 s_lineEnd;
+
 		public static void DrawLine(Vector3 start, Vector3 end)
 		{
+			s_lineStart = start;
+			s_lineEnd = end;
 		}
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color)
 		{
+			DrawLine(start, end);
 		}
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
 		{
+			DrawLine(start, end);
 		}
 	}
 }

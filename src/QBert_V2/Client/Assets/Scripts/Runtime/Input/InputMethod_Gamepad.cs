@@ -68,7 +68,7 @@ public class InputMethod_Gamepad : InputMethod
 		{
 			return;
 		}
-		if (m_mainCameraTransform == null)
+		if (m_mainCameraTransform != mainCamera.transform)
 		{
 			m_mainCameraTransform = mainCamera.transform;
 		}
