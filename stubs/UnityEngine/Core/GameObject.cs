@@ -39,6 +39,7 @@ namespace UnityEngine
 		}
 
 		public int layer { get; set; }
+		internal string m_tag = "Untagged";
 
 		public bool activeSelf
 		{

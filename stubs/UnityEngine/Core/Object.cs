@@ -132,6 +132,7 @@ namespace UnityEngine
 			GameObject src = source.gameObject;
 			var go = new GameObject(src.name, false);
 			go.layer = src.layer;
+			go.m_tag = src.m_tag;
 			go.m_activeSelf = src.m_activeSelf;
 			map[src] = go;
 			if (source is RectTransform)

@@ -12,14 +12,14 @@ namespace UnityEngine
 		// Width over height of the screen unless set.
 		internal float aspect { get { return m_aspect > 0f ? m_aspect : (float)Screen.width / Screen.height; } set { m_aspect = value; } }
 
-		// The first enabled camera on an active GameObject (no tags here, so "MainCamera" is not checked).
+		// The first enabled camera on an active GameObject tagged "MainCamera" (a "tag" in the object's data).
 		public static Camera main
 		{
 			get
 			{
 				for (int i = 0; i < s_enabled.Count; i++)
 				{
-					if (s_enabled[i] != null)
+					if (s_enabled[i] != null && s_enabled[i].gameObject.m_tag == "MainCamera")
 						return s_enabled[i];
 				}
 				return null;

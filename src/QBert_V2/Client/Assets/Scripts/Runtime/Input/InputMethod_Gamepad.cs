@@ -68,7 +68,7 @@ public class InputMethod_Gamepad : InputMethod
 		{
 			return;
 		}
-		if (m_mainCameraTransform != mainCamera.transform)
+		if (m_mainCameraTransform == null)
 		{
 			m_mainCameraTransform = mainCamera.transform;
 		}
