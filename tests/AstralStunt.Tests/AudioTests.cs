@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Audio;
 using StandIn;
 using UnityEngine;
@@ -44,16 +43,11 @@ namespace AstralStunt.Tests
 				"{\"audioClip\": {\"type\": \"AudioClip\", \"name\": \"" + c[0] + "\"}, \"intensity\": " + c[1] + ", \"probability\": " + c[2] + "}")) + "]}";
 		}
 
-		static object Internal(object target, string field)
-		{
-			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
-
 		// the clip and volume a source last played once
 		static string OneShot(AudioSource source)
 		{
-			var clip = (AudioClip)Internal(source, "m_lastOneShotClip");
-			return clip == null ? null : clip.name + " " + ((float)Internal(source, "m_lastOneShotVolume")).ToString("0.00");
+			var clip = (AudioClip)GameRun.Internal(source, "m_lastOneShotClip");
+			return clip == null ? null : clip.name + " " + ((float)GameRun.Internal(source, "m_lastOneShotVolume")).ToString("0.00");
 		}
 
 		// the sources below the object that play, as "clip volume", by clip name
@@ -73,7 +67,7 @@ namespace AstralStunt.Tests
 		static string Snapshot()
 		{
 			AudioMixer sfx = Resources.Load<MixerGroups>("Audio/AudioMixerGroups").SFX;
-			return ((AudioMixerSnapshot)Internal(sfx, "m_currentSnapshot")).name;
+			return ((AudioMixerSnapshot)GameRun.Internal(sfx, "m_currentSnapshot")).name;
 		}
 
 		[Fact]
@@ -89,7 +83,7 @@ namespace AstralStunt.Tests
 			Assert.Equal(1f, Pooled(0).spatialBlend);
 			Assert.Matches("^(soft|hard) 0.80$", OneShot(Pooled(0)));
 
-			var group = (AudioClipGroup)Internal(gate.GetComponent<TriggeredAudioSource>(), "m_audioClipGroup");
+			var group = (AudioClipGroup)GameRun.Internal(gate.GetComponent<TriggeredAudioSource>(), "m_audioClipGroup");
 			SoundFXPlayer.PlayOnce(group, 0.5f, 1.5f);
 			SoundFXPlayer.PlayOnce(group, 0.5f, 2.5f);
 			Assert.Equal(new[] { "soft 0.50", "hard 0.50", null }, Enumerable.Range(1, 3).Select(i => OneShot(Pooled(i))));
@@ -208,7 +202,7 @@ namespace AstralStunt.Tests
 				// then it flies through the obstacle (x 11.5 to 12.5), bleeding where it touches
 				run.Wait(1f);
 				ParticleSystem blood = PlayerManager.player.ragDollTransform.GetComponentInChildren<ParticleSystem>();
-				Assert.True((int)Internal(blood, "m_emitted") > 0);
+				Assert.True((int)GameRun.Internal(blood, "m_emitted") > 0);
 				Assert.InRange(blood.transform.position.x, 11.5f, 12.5f);
 				Assert.InRange(blood.transform.position.y, 0.5f, 2f);
 			}

@@ -27,11 +27,6 @@ namespace AstralStunt.Tests
 			}
 		}
 
-		static object Get(object target, string field)
-		{
-			return target.GetType().GetField(field, Members).GetValue(target);
-		}
-
 		// the bones Hips, Hips/Spine, Hips/Spine/Head below root, as many as asked
 		static Transform[] Rig(Transform root, int count)
 		{
@@ -237,13 +232,13 @@ namespace AstralStunt.Tests
 			Assert.Equal(6.5f, test.curveBraking.Evaluate(15f), 3);
 			Assert.Equal(0.998f, test.curveSlideDrag.Evaluate(0f), 3);
 			Assert.Equal(0.85f, test.curveSlideDrag.Evaluate(15f), 3);
-			Assert.Null(Get(locomotion, "m_accelerationCurve"));
+			Assert.Null(GameRun.Internal(locomotion, "m_accelerationCurve"));
 
 			// enabled again, it hands the sliders to the locomotion found the first time
 			bike.SetActive(false);
 			test.speed = 0f;
 			bike.SetActive(true);
-			Assert.Equal(6f, (float)Get(locomotion, "m_maxSpeed"), 3);
+			Assert.Equal(6f, (float)GameRun.Internal(locomotion, "m_maxSpeed"), 3);
 		}
 
 		[Fact]
@@ -300,15 +295,15 @@ namespace AstralStunt.Tests
 			Set(rock.AddComponent<MeshFilter>(), "sharedMesh", mesh);
 			rock.AddComponent<IsReadable>();
 			var normals = rock.AddComponent<NormalVisualizer>();
-			Assert.Equal(3, Get(normals, "m_count"));
-			Assert.Equal(mesh.normals, (Vector3[])Get(normals, "m_normals"));
+			Assert.Equal(3, GameRun.Internal(normals, "m_count"));
+			Assert.Equal(mesh.normals, (Vector3[])GameRun.Internal(normals, "m_normals"));
 			Host.Frame();
 			Assert.Equal("RockMesh isReadable: True", Host.Log.Last());
 			mesh.UploadMeshData(true);
 			Host.Frame();
 			Assert.Equal("RockMesh isReadable: False", Host.Log.Last());
 			rock.SetActive(false);
-			Assert.Null(Get(normals, "m_vertices"));
+			Assert.Null(GameRun.Internal(normals, "m_vertices"));
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using StandIn;
 using UnityEngine;
@@ -13,12 +12,6 @@ namespace AstralStunt.Tests
 	// the debug and test scripts, each on a GameObject of a world without the game (GameRun with a boot object of their own)
 	public class DebugToolTests
 	{
-		// a script's own state where it shows nothing outside
-		static object Field(object target, string name)
-		{
-			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-		}
-
 		// a panel as the debug screens expect it: a CanvasGroup with a Text below it
 		static T OnPanel<T>(string name) where T : Component
 		{
@@ -154,7 +147,7 @@ namespace AstralStunt.Tests
 				using (var run = new GameRun(boot => { boot.AddComponent<ScreenShot>(); boot.AddComponent<PelneviaIndustries.TestColorRefPass>(); boot.AddComponent<TrackValues>(); }))
 				{
 					Assert.True(File.Exists(shot));
-					var colors = (Color[])Field(UnityEngine.Object.FindObjectOfType<PelneviaIndustries.TestColorRefPass>(), "cList");
+					var colors = (Color[])GameRun.Internal(UnityEngine.Object.FindObjectOfType<PelneviaIndustries.TestColorRefPass>(), "cList");
 					Assert.True(colors.Length == 100000 && colors.All(c => c.Equals(Color.blue)));
 
 					TrackValues.Instance.LogValue(3f, 0);
@@ -164,11 +157,11 @@ namespace AstralStunt.Tests
 					run.Wait(1f);
 					TrackValues.Instance.LogValue(7f, 0);
 					Assert.Equal(new[] { "Error: Unsupported curve index!" }, Host.Log);
-					var first = (AnimationCurve)Field(TrackValues.Instance, "m_curve1");
+					var first = (AnimationCurve)GameRun.Internal(TrackValues.Instance, "m_curve1");
 					Assert.Equal(3f, first.Evaluate(0f));
 					Assert.Equal(7f, first.Evaluate(Time.time));
-					Assert.Equal(4f, ((AnimationCurve)Field(TrackValues.Instance, "m_curve2")).Evaluate(Time.time));
-					Assert.Equal(5f, ((AnimationCurve)Field(TrackValues.Instance, "m_curve3")).Evaluate(Time.time));
+					Assert.Equal(4f, ((AnimationCurve)GameRun.Internal(TrackValues.Instance, "m_curve2")).Evaluate(Time.time));
+					Assert.Equal(5f, ((AnimationCurve)GameRun.Internal(TrackValues.Instance, "m_curve3")).Evaluate(Time.time));
 				}
 			}
 			finally
@@ -185,9 +178,9 @@ namespace AstralStunt.Tests
 			{
 				Assert.True(gui == null);
 				var test = UnityEngine.Object.FindObjectOfType<TestLoadReferenceOnSO>();
-				Assert.Null(Field(test, "prefab"));
+				Assert.Null(GameRun.Internal(test, "prefab"));
 				Host.PressKey(KeyCode.Space);
-				var loaded = (Route)Field(test, "prefab");
+				var loaded = (Route)GameRun.Internal(test, "prefab");
 				Assert.Equal("testRoute", loaded.name);
 				Assert.Equal("Test_1", loaded.GetSectionSceneName(0));
 				Assert.Empty(Host.Log);

@@ -80,6 +80,12 @@ namespace AstralStunt.Tests
 			}
 		}
 
+		// a field of the game's or the stand-in's own state where the public surface shows none
+		public static object Internal(object target, string field)
+		{
+			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
 		public void Wait(float seconds)
 		{
 			Host.Wait(seconds);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -50,12 +49,6 @@ namespace AstralStunt.Tests
 			Assert.True(CameraManager.menuCamera.gameObject.activeInHierarchy);
 			Assert.False(CameraManager.playCamera.gameObject.activeInHierarchy);
 			Assert.Null(run.Shown(TimeLabel));
-		}
-
-		// a stand-in's internal state where the engine's public surface shows none
-		static object Internal(object target, string field)
-		{
-			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
 		[Fact]
@@ -255,11 +248,11 @@ namespace AstralStunt.Tests
 				Host.PointerDown(Accelerate);
 				run.Wait(3f);
 				Assert.Equal(CrashReason.ObstacleHit, PlayerManager.player.locomotion.LastCrashReason);
-				Assert.True((bool)Internal(gate.GetComponent<ParticleSystem>(), "m_playing"));
+				Assert.True((bool)GameRun.Internal(gate.GetComponent<ParticleSystem>(), "m_playing"));
 				Assert.True(gate.GetComponent<Animator>().enabled);
 				AudioSource source = gate.GetComponentInChildren<AudioSource>();
 				Assert.Equal(1f, source.spatialBlend);
-				Assert.Equal("hard", ((AudioClip)Internal(source, "m_lastOneShotClip")).name);
+				Assert.Equal("hard", ((AudioClip)GameRun.Internal(source, "m_lastOneShotClip")).name);
 			}
 		}
 	}
