@@ -75,12 +75,14 @@ namespace StandIn
 			Screen.height = height;
 		}
 
-		// a fresh start of the program: the world, time, input, loaded assets and scenes are dropped, PlayerPrefs read again
+		// a fresh start of the program: the world, time, input, the screen's size, loaded assets and scenes are dropped,
+		// PlayerPrefs read again
 		public static void Reset()
 		{
 			World.Clear();
 			Time.s_frameCount = 0;
 			Input.Clear();
+			SetScreen(Screen.DefaultWidth, Screen.DefaultHeight);
 			PlayerPrefs.Reload();
 			Resources.Clear();
 			UnityEngine.SceneManagement.SceneManager.Clear();

@@ -152,9 +152,12 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; internal set; } = 1280;
+		public static int width { get; internal set; } = DefaultWidth;
 
-		public static int height { get; internal set; } = 720;
+		public static int height { get; internal set; } = DefaultHeight;
+
+		internal const int DefaultWidth = 1280;
+		internal const int DefaultHeight = 720;
 	}
 
 	public static class Application
