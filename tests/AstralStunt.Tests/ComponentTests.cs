@@ -13,20 +13,6 @@ namespace AstralStunt.Tests
 	{
 		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-		// a serialized field (or an engine member that only the data sets)
-		static void Set(object target, string member, object value)
-		{
-			FieldInfo field = target.GetType().GetField(member, Members);
-			if (field != null)
-			{
-				field.SetValue(target, value);
-			}
-			else
-			{
-				target.GetType().GetProperty(member, Members).SetValue(target, value);
-			}
-		}
-
 		// the bones Hips, Hips/Spine, Hips/Spine/Head below root, as many as asked
 		static Transform[] Rig(Transform root, int count)
 		{
@@ -87,8 +73,8 @@ namespace AstralStunt.Tests
 			var bike = new GameObject("Bike");
 			Transform[] bikeBones = Rig(bike.transform, 3);
 			var merger = bike.AddComponent<MeshMerger>();
-			Set(merger, "m_basePartMeshes", new[] { body });
-			Set(merger, "m_meshGroup", parts);
+			GameRun.Set(merger, "m_basePartMeshes", new[] { body });
+			GameRun.Set(merger, "m_meshGroup", parts);
 			merger.CreateMesh(new[] { " helmet ", "wheel" });
 			Assert.Contains("Exception: NullReferenceException: Invalid mesh name 'wheel'.", Host.Log);
 			SkinnedMeshRenderer merged = Merged(bike);
@@ -111,7 +97,7 @@ namespace AstralStunt.Tests
 			var test = new GameObject("RigTest");
 			Transform[] testBones = Rig(test.transform, 3);
 			test.AddComponent<Animator>();
-			Set(test.AddComponent<RiggedMeshCreatorTest>(), "m_partMeshes", new[] { helmet, body });
+			GameRun.Set(test.AddComponent<RiggedMeshCreatorTest>(), "m_partMeshes", new[] { helmet, body });
 			Host.Frame();
 			Mesh created = Merged(test).sharedMesh;
 			Assert.Equal(new[] { testBones[1], testBones[2], testBones[0] }, Merged(test).bones);
@@ -132,8 +118,8 @@ namespace AstralStunt.Tests
 			follower.transform.position = new Vector3(0f, 1f, 0f);
 			follower.transform.rotation = Quaternion.Euler(0f, 10f, 0f);
 			var point = follower.AddComponent<PointConstraint>();
-			Set(point, "m_driverName", "Target");
-			Set(point, "m_keepInitialOffset", true);
+			GameRun.Set(point, "m_driverName", "Target");
+			GameRun.Set(point, "m_keepInitialOffset", true);
 			Host.Frame();
 			Assert.Equal(new Vector3(1f, 2f, 3f), arrow.transform.position);
 			Vector3 euler = arrow.transform.eulerAngles;
@@ -199,7 +185,7 @@ namespace AstralStunt.Tests
 			Assert.True(include.IsPointInside(new Vector3(10f, 0f, 1.5f)));
 			Assert.False(include.IsPointInside(new Vector3(11.5f, 0f, 0f)));
 
-			Set(new GameObject("Wind").AddComponent<WindArea>(), "m_windDirection", 90f);
+			GameRun.Set(new GameObject("Wind").AddComponent<WindArea>(), "m_windDirection", 90f);
 			Host.Wait(0.5f);
 			Vector4 wind = WindArea.CurrentWind;
 			Assert.InRange(wind.x, 0.4f, 0.6f);
@@ -282,7 +268,7 @@ namespace AstralStunt.Tests
 		{
 			Host.Reset();
 			GameObject[] objects = { new GameObject("A"), new GameObject("B"), new GameObject("C") };
-			Set(new GameObject("Loop").AddComponent<ActivateObjectsInLoop>(), "m_objects", objects);
+			GameRun.Set(new GameObject("Loop").AddComponent<ActivateObjectsInLoop>(), "m_objects", objects);
 			Host.PressKey(KeyCode.O);
 			Assert.Equal(new[] { false, true, false }, objects.Select(o => o.activeSelf));
 			Host.PressKey(KeyCode.O);
@@ -292,7 +278,7 @@ namespace AstralStunt.Tests
 			var rock = new GameObject("Rock");
 			Mesh mesh = NewMesh("RockMesh", 3, 1, 1);
 			mesh.RecalculateNormals();
-			Set(rock.AddComponent<MeshFilter>(), "sharedMesh", mesh);
+			GameRun.Set(rock.AddComponent<MeshFilter>(), "sharedMesh", mesh);
 			rock.AddComponent<IsReadable>();
 			var normals = rock.AddComponent<NormalVisualizer>();
 			Assert.Equal(3, GameRun.Internal(normals, "m_count"));

@@ -186,5 +186,45 @@ namespace AstralStunt.Tests
 				Assert.Empty(Host.Log);
 			}
 		}
+
+		[Fact]
+		public void DialogShowsItsTextsPausingTheGameTimeAndAButtonRunsItsActionHidesItAndLetsTheTimeRunAgain()
+		{
+			using (new GameRun(boot => { }))
+			{
+				var dialog = OnPanel<CustomGUI.Dialog>("Dialog");
+				Text heading = dialog.GetComponentInChildren<Text>();
+				Text description = new GameObject("Description").AddComponent<Text>();
+				description.transform.SetParent(dialog.transform, false);
+				CanvasGroup group = dialog.GetComponent<CanvasGroup>();
+				GameRun.Set(dialog, "m_windowGroup", group);
+				GameRun.Set(dialog, "m_dialogHeading", heading);
+				GameRun.Set(dialog, "m_dialogDescription", description);
+				GameTime.Play();
+				Host.Frame();
+				Assert.Equal(0f, group.alpha);
+				Assert.False(group.interactable);
+				Assert.True(GameTime.playing);
+
+				string answer = null;
+				dialog.Show("Quit?", "The run is lost.", () => answer = "ok", () => answer = "cancel");
+				Assert.Equal(new[] { "Quit?", "The run is lost." }, new[] { heading.text, description.text });
+				Assert.Equal(1f, group.alpha);
+				Assert.True(group.interactable);
+				Assert.False(GameTime.playing);
+				dialog.OnButton(false);
+				Assert.Equal("cancel", answer);
+				Assert.Equal(0f, group.alpha);
+				Assert.True(GameTime.playing);
+
+				// one action for both buttons; opened on a paused game, it leaves the game paused
+				GameTime.Pause();
+				dialog.Show("Saved", "", () => answer = "ok");
+				dialog.OnButton(false);
+				Assert.Equal("ok", answer);
+				Assert.Equal(0f, group.alpha);
+				Assert.False(GameTime.playing);
+			}
+		}
 	}
 }

@@ -86,6 +86,21 @@ namespace AstralStunt.Tests
 			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
+		// a serialized field (or an engine member that only the data sets)
+		public static void Set(object target, string member, object value)
+		{
+			const BindingFlags members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			FieldInfo field = target.GetType().GetField(member, members);
+			if (field != null)
+			{
+				field.SetValue(target, value);
+			}
+			else
+			{
+				target.GetType().GetProperty(member, members).SetValue(target, value);
+			}
+		}
+
 		public void Wait(float seconds)
 		{
 			Host.Wait(seconds);

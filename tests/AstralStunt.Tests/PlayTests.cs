@@ -98,6 +98,76 @@ namespace AstralStunt.Tests
 		}
 
 		[Fact]
+		public void InConstantModeTheBikeWaitsAtTheStartUntilThePressThatStartsTheRun()
+		{
+			// Constant mode's input pushes a little even with nothing pressed
+			TestSection.Write("Coast_1", "Bay", finish: 15f);
+			using (var run = new GameRun())
+			{
+				SaveManager.Settings.Current.inputUI_Mode = InputMethod_UI.UIControlMode.Constant;
+				run.Restart();
+				run.EnterSection();
+				run.Wait(10f);
+				AtStart(Bike.position);
+				Assert.Equal("Start", run.Shown(TapLabel));
+				Assert.Equal(TimeText(0f, 99999f), run.Shown(TimeLabel));
+
+				Host.PointerDown(Accelerate);
+				run.Wait(1f);
+				Assert.Null(run.Shown(TapLabel));
+				Assert.True(GameTime.trackTime > 0.5f);
+				Assert.True(Bike.position.x > PlayManager.track.StartTransform.position.x + 0.5f, "driven ahead: " + Bike.position);
+			}
+		}
+
+		[Fact]
+		public void CamShakeMovesThePlayCameraOffWhereItFollowsLessAsTimePassesAndBackAfterItsDuration()
+		{
+			TestSection.Write("Coast_1", "Bay");
+			using (var run = new GameRun())
+			{
+				run.EnterSection();
+				Transform camera = CameraManager.playCamera.transform;
+				Vector3 followed = camera.position;
+				camera.GetComponent<CamShake>().Shake(1f, 1f);
+				var offsets = new float[66];
+				for (int i = 0; i < offsets.Length; i++)
+				{
+					Host.Frame();
+					offsets[i] = (camera.position - followed).magnitude;
+				}
+				// a random jolt of up to the strength on each axis, the strength falling to 0 over the 60 frames of a second
+				Assert.InRange(offsets.Take(6).Max(), 0.5f, 1.8f);
+				Assert.InRange(offsets.Skip(54).Take(6).Max(), 0.001f, 0.18f);
+				Assert.Equal(0f, offsets.Last(), 4);
+			}
+		}
+
+		[Fact]
+		public void HudArrowInTheSectionLeavesItsParentHidesItsArrowAndFollowsTheBikeFromReadyToRun()
+		{
+			string arrow = "{\"name\": \"Arrow\", \"components\": [{\"type\": \"Animator\", \"runtimeAnimatorController\": {\"type\": \"AnimatorController\","
+				+ " \"defaultState\": \"Blend Tree\", \"states\": [{\"name\": \"Blend Tree\"}]}}, {\"type\": \"ParentConstraint\"}, {\"type\": \"HudArrow\"}],"
+				+ " \"children\": [{\"name\": \"Mesh\", \"components\": [{\"type\": \"Renderer\", \"material\": {\"type\": \"Material\"}}]}]}";
+			TestSection.Write("Coast_1", "Bay", finish: 100f, more: arrow);
+			using (var run = new GameRun())
+			{
+				run.EnterSection();
+				Transform hud = GameObject.Find("Arrow").transform;
+				Assert.Null(hud.parent);
+				Assert.False(hud.GetComponentInChildren<Renderer>().enabled);
+				AtStart(hud.position);
+
+				Host.PointerDown(Accelerate);
+				Host.Drag("SteerField", new Vector2(200f, 0f));
+				run.Wait(1.5f);
+				Assert.True(Bike.eulerAngles.y > 95f, "turned: " + Bike.eulerAngles.y);
+				Assert.True((hud.position - Bike.position).magnitude < 0.01f, "follows: " + hud.position);
+				Assert.Equal(Bike.eulerAngles.y, hud.eulerAngles.y, 1);
+			}
+		}
+
+		[Fact]
 		public void FinishStopsTheTimeKeepsTheBestAndContinueRidesTheRouteBackToItsOverview()
 		{
 			// both sections keep their best time under one track name; the second is longer, so its run is slower

@@ -113,7 +113,9 @@ public class Locomotion3D : MonoBehaviour, ILocomotion
         m_groundHeight = transform.position.y;
         m_heading = transform.eulerAngles.y;
         m_moving = true;
-        m_playerControlled = true;
+
+        // the bike stands at the start until the input that starts the run
+        EventManager.AddListener(EventCollection.OnRun, OnRun);
 
         // once per input object: it is replaced when the player switches the input method
         InputMethod input = InputManager.input;
@@ -124,6 +126,12 @@ public class Locomotion3D : MonoBehaviour, ILocomotion
         }
     }
 
+    private void OnRun()
+    {
+        EventManager.RemoveListener(EventCollection.OnRun, OnRun);
+        m_playerControlled = true;
+    }
+
     public void OnFinish()
     {
         m_playerControlled = false;
@@ -131,6 +139,7 @@ public class Locomotion3D : MonoBehaviour, ILocomotion
 
     public void Unload()
     {
+        EventManager.RemoveListener(EventCollection.OnRun, OnRun);
         m_moving = false;
         m_playerControlled = false;
         m_disableWhenRagdollMode = null;
