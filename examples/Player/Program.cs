@@ -41,6 +41,11 @@ static class Program
 				case "release":
 					reached = Host.PointerUp(arg);
 					break;
+				case "drag":
+					string[] drag = arg.Split(' ');
+					arg = drag[0];
+					reached = Host.Drag(arg, new Vector2(float.Parse(drag[1], CultureInfo.InvariantCulture), float.Parse(drag[2], CultureInfo.InvariantCulture)));
+					break;
 				case "axis":
 					string[] axis = arg.Split(' ');
 					Host.SetAxis(axis[0], float.Parse(axis[1], CultureInfo.InvariantCulture));
