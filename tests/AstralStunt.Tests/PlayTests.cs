@@ -24,7 +24,7 @@ namespace AstralStunt.Tests
 			get { return PlayerManager.player.playerTransform; }
 		}
 
-		// within 10 cm: the bike is under control from the setup on, and an input still fading from before may roll it a little
+		// within 10 cm of the section's start, where the bike stands until the input that starts the run
 		static void AtStart(Vector3 position)
 		{
 			Assert.True((position - PlayManager.track.StartTransform.position).magnitude < 0.1f, "at the start: " + position);
