@@ -11,8 +11,6 @@ namespace AstralStunt.Tests
 	// its serialized fields set as the scene's data would set them
 	public class ComponentTests
 	{
-		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
 		// the bones Hips, Hips/Spine, Hips/Spine/Head below root, as many as asked
 		static Transform[] Rig(Transform root, int count)
 		{
@@ -164,7 +162,7 @@ namespace AstralStunt.Tests
 		{
 			Host.Reset();
 			object mask = new LayerMask();
-			typeof(LayerMask).GetField("m_mask", Members).SetValue(mask, 1);
+			GameRun.Set(mask, "m_mask", 1);
 			VertexAmbientOcclusion ao = VertexAmbientOcclusion.GetVertexAOCreator(10f, 1.5f, 0.9f, new Gradient(), (LayerMask)mask);
 			Assert.Equal(new Color32(255, 255, 255, 255), ao.GetAO(Vector3.zero, false));
 			var roof = new GameObject("Roof");
