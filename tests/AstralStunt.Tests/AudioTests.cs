@@ -74,7 +74,7 @@ namespace AstralStunt.Tests
 		public void OneShotsTakeTheNextFreeOfTwelvePooledSourcesWithAClipDrawnByProbabilityOrNearestIntensity()
 		{
 			World(Root("Gate", "{\"type\": \"TriggeredAudioSource\", \"m_volume\": 0.8, \"m_audioClipGroup\": "
-				+ Group(true, "soft:0:1", "hard:4:3") + "}"));
+				+ Group(true, "soft:0:1", "hard:4:3") + "}"), Root("Post", "{\"type\": \"TriggeredAudioSource\", \"m_audioClipGroup\": " + Group(true, "low:2:1") + "}"));
 			GameObject gate = GameObject.Find("Gate");
 			gate.GetComponent<TriggeredAudioSource>().TriggerEvent(null);
 			Transform pool = GameObject.Find("SoundFXPlayer").transform;
@@ -102,6 +102,14 @@ namespace AstralStunt.Tests
 			Assert.Equal("soft 1.00", OneShot(Pooled(0)));
 			Assert.Equal(pool, Pooled(0).transform.parent);
 			Assert.Equal(0f, Pooled(0).spatialBlend);
+
+			// below the softest clip's intensity that clip plays; a source whose object is destroyed while it plays is replaced
+			var post = GameObject.Find("Post").GetComponent<TriggeredAudioSource>();
+			SoundFXPlayer.PlayOnce((AudioClipGroup)GameRun.Internal(post, "m_audioClipGroup"), 0.5f, post.transform, 0.5f);
+			Assert.Equal("low 0.50", OneShot(Pooled(1)));
+			UnityEngine.Object.Destroy(post.gameObject);
+			Host.Wait(0.2f);
+			Assert.Equal(12, pool.childCount);
 		}
 
 		[Fact]
@@ -145,6 +153,17 @@ namespace AstralStunt.Tests
 			Assert.Equal("surf 1.00", Playing(loops));
 			Assert.Equal(new[] { "Play random audio..", "Play loop audio 0: rain", "Play loop audio 1: surf" }, Host.Log);
 			Assert.Equal(new[] { "Loops_LoopAudioSource_audioSource" }, loops.GetComponentsInChildren<AudioSource>().Select(s => s.name));
+
+			// at a lower volume the next loop fades in to it; a loop asked for during that fade takes it over at the same pace
+			loops.GetComponent<LoopAudioSource>().SetVolume(0.5f);
+			Host.PressKey(KeyCode.L);
+			Host.Wait(0.25f);
+			Assert.Equal("rain 0.25, surf 0.50", Playing(loops));
+			Host.PressKey(KeyCode.L);
+			Host.Wait(0.1f);
+			Assert.Equal("rain 0.05, surf 0.10", Playing(loops));
+			Host.Wait(0.45f);
+			Assert.Equal("surf 0.50", Playing(loops));
 
 			loops.GetComponent<LoopAudioSource>().StopSound();
 			Assert.Equal("", Playing(loops));

@@ -65,8 +65,8 @@ namespace Audio
 
             GetClipByIntensity(intensity, out clipA, out clipB, out intensityA, out intensityB);
 
-            // if clipB is null or intensity is in the lower range
-            if (clipB == null || intensityB - intensity > intensity - intensityA)
+            // if clipB is null or intensity is in the lower range of a real clipA
+            if (clipB == null || (clipA != null && intensityB - intensity > intensity - intensityA))
                 return clipA;
             else
                 return clipB;

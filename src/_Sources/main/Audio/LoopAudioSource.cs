@@ -16,6 +16,7 @@ namespace Audio
 
 		private AudioSource m_sourceMain;
 		private AudioSource m_sourceFadeOut;
+		private float m_fadeVolume;
 
 		[SerializeField] private float m_volume = 1f;
 		[SerializeField] private float m_crossfadeTime = 1f;
@@ -84,6 +85,8 @@ namespace Audio
 			m_sourceMain.Play();
 			m_sourceMain.volume = 0f;
 
+			StopCoroutine("FadeLoops");
+			m_fadeVolume = volume;
 			StartCoroutine("FadeLoops", blendTime);
 
 			IsPlayingLoop = true;
@@ -96,15 +99,15 @@ namespace Audio
 			float invBlendTime = 1f / blendTime;
 			float delta = 0;
 
-			while (m_sourceMain.volume < 1f)
+			while (m_sourceMain.volume < m_fadeVolume)
 			{
 				yield return null;
 
 				delta = Time.deltaTime * invBlendTime;
 				m_sourceFadeOut.volume -= delta;
-				m_sourceMain.volume += delta;
+				m_sourceMain.volume += delta * m_fadeVolume;
 			}
-			m_sourceMain.volume = 1f;
+			m_sourceMain.volume = m_fadeVolume;
 			m_sourceFadeOut.Stop();
 			m_sourceFadeOut.gameObject.SetActive(false);
 		}
