@@ -44,12 +44,13 @@ namespace Audio
         public void Play()
         {
             if (!IsPlayingLoop)
-                StartCoroutine(BlendLoops());
+                StartCoroutine("BlendLoops");
         }
 
         public void Stop()
         {
             IsPlayingLoop = false;
+            StopCoroutine("BlendLoops");
             m_sourceA.Stop();
             m_sourceB.Stop();
         }

@@ -120,7 +120,7 @@ public class SoundFXPlayer : MonoBehaviour
 	{
 		for (int i = 0; i < m_sourceActive.Length; i++)
 		{
-			if(!m_sourceActive[i])
+			if(!m_sourceActive[i] && m_audioSources[i] != null)
 			{
 				m_sourceActive[i] = true;
 				return m_audioSources[i];
@@ -140,12 +140,14 @@ public class SoundFXPlayer : MonoBehaviour
 		{
 			for (int i = 0; i < m_sourceActive.Length; i++)
 			{
-				if(m_sourceActive[i] && (m_audioSources[i] == null || !m_audioSources[i].isPlaying))
+				// a source that played on an object destroyed since went with it: a new one takes its place
+				if (m_audioSources[i] == null)
 				{
-					// a source played on an object that was destroyed went with it: a new one takes its place
-					if (m_audioSources[i] == null)
-						m_audioSources[i] = new GameObject("audioSource_" + i.ToString("000")).AddComponent<AudioSource>();
+					m_audioSources[i] = new GameObject("audioSource_" + i.ToString("000")).AddComponent<AudioSource>();
 					m_audioSources[i].transform.parent = this.transform;
+				}
+				if(m_sourceActive[i] && !m_audioSources[i].isPlaying)
+				{
 					m_sourceActive[i] = false;
 				}
 			}

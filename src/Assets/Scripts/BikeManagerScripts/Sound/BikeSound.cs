@@ -45,6 +45,9 @@ public class BikeSound : MonoBehaviour
     {
         EventManager.RemoveListener(EventCollection.OnRun, StartSound);
         EventManager.RemoveListener(EventCollection.ExitPlayMode, EndSound);
+        EventManager.RemoveListener(EventCollection.OnPhysicalCrash, OnCrash);
+        EventManager.RemoveListener(EventCollection.OnLoseControl,   OnLoseControl);
+        m_locomotion = null;
     }
 
     public void StartSound()
@@ -159,7 +162,7 @@ public class BikeSound : MonoBehaviour
                 }
 
             }
-            float clickTimeout = Mathf.Clamp((1 / (m_clickFrequency * m_speed * 1 - Mathf.Clamp01(m_acceleration * 1.5f))), 0.02f, 1);
+            float clickTimeout = Mathf.Clamp((1 / (m_clickFrequency * m_speed * (1 - Mathf.Clamp01(m_acceleration * 1.5f)))), 0.02f, 1);
             yield return new WaitForSeconds(clickTimeout);
         }
     }
