@@ -81,6 +81,8 @@ namespace AstralStunt.Tests
 				string text = UnityEngine.Object.FindObjectOfType<ShowFPS>().GetComponent<Text>().text;
 				Assert.Matches(@"^FPS: \d\d$", text);
 				Assert.InRange(int.Parse(text.Substring(5)), 10, 50);
+				// its digits, the inner zeros too
+				Assert.Equal("105", Helper.Conversion.Int2String(105, 1));
 			}
 		}
 
@@ -113,11 +115,11 @@ namespace AstralStunt.Tests
 		}
 
 		[Fact]
-		public void TestEventsListenerRefiringItsEventIsStoppedAtTheSixthInTheFrame()
+		public void TestEventsListenerHearsItsEventOnceWithoutFiringItAgain()
 		{
 			using (new GameRun(boot => boot.AddComponent<TestEvent>()))
 			{
-				Assert.Equal(new[] { "Exception: StackOverflowException: Too many events triggered this frame - all further events will be skipped!\\nWanted to trigger: InputOk" }, Host.Log);
+				Assert.Empty(Host.Log);
 			}
 		}
 

@@ -49,7 +49,7 @@ namespace Helper {
 				number = -number;
 			}
 
-			minDigits = (minDigits < 1 ? 1 : minDigits);
+			minDigits = (minDigits < digits ? digits : minDigits);
 
 			// determine output length
 			if (maxDigits < digits) {
