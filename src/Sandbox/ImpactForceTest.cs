@@ -40,7 +40,7 @@ public class ImpactForceTest : MonoBehaviour
 		Vector2D right = velocityVector;
 		float temp = right.x;
 		right.x = right.z;
-		right.z = temp;
+		right.z = -temp;
 		float dot = Vector2D.Dot(right, impactVector);
 		m_torque = m_torqueVector.magnitude * Mathf.Sign(dot);
 	}

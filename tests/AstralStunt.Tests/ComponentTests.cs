@@ -67,6 +67,7 @@ namespace AstralStunt.Tests
 			Transform parts = new GameObject("Parts").transform;
 			SkinnedMeshRenderer body = Part("body", parts, new[] { riderBones[0], riderBones[1] }, 3, 1);
 			SkinnedMeshRenderer helmet = Part("helmet", parts, new[] { riderBones[1], riderBones[2] }, 4, 2);
+			body.sharedMesh.normals = new[] { Vector3.up, Vector3.up, Vector3.up };
 
 			var bike = new GameObject("Bike");
 			Transform[] bikeBones = Rig(bike.transform, 3);
@@ -81,6 +82,7 @@ namespace AstralStunt.Tests
 			Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 3, 4 }, merged.sharedMesh.triangles);
 			Assert.Equal(bikeBones, merged.bones);
 			Assert.Equal(new[] { 0, 1, 0, 1, 2, 1, 2 }, BoneIndices(merged.sharedMesh));
+			Assert.Equal(body.sharedMesh.normals, merged.sharedMesh.normals.Take(3));
 			Assert.Same(bikeBones[0], merged.rootBone);
 
 			// the ragdoll has no head: that bone is left empty and said
@@ -258,7 +260,7 @@ namespace AstralStunt.Tests
 			Assert.Equal(1.5f, force.m_impulse.x, 3);
 			Assert.Equal(1.5f, force.m_impulse.z, 3);
 			Assert.Equal(-1.5f, force.m_torqueVector.z, 3);
-			Assert.Equal(2.121f, force.m_torque, 3);
+			Assert.Equal(-2.121f, force.m_torque, 3);
 		}
 
 		[Fact]

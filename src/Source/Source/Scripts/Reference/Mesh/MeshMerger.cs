@@ -181,7 +181,10 @@ public class MeshMerger : MonoBehaviour
         }
 
         mesh.RecalculateBounds();
-        mesh.RecalculateNormals();
+        if( !hasNormals )
+        {
+            mesh.RecalculateNormals();
+        }
 
         mesh.UploadMeshData( true );
 
