@@ -26,7 +26,7 @@ public class ActivateObjectsInLoop : MonoBehaviour
 			m_objects[i].SetActive(i == current);
 		}
 		Ray r = new Ray ();
-		RaycastHit[] hits = null;
+		RaycastHit[] hits = new RaycastHit[1];
 		Physics.RaycastNonAlloc (r, hits);
 	}
 }

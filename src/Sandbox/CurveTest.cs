@@ -27,11 +27,11 @@ public class CurveTest : MonoBehaviour
 
     void OnEnable() 
     {	
-		RefreshCurve ();
 		if(Application.isPlaying)
 		{
             m_locomotion = GetComponent<ILocomotion>();
 		}
+		RefreshCurve ();
 	}
 
     public void RefreshCurve()

@@ -11,27 +11,27 @@ public class TweenTester : MonoBehaviour
 
 	void Update()
 	{
-		if( Input.GetKey( KeyCode.Alpha1 ) )
+		if( Input.GetKeyDown( KeyCode.Alpha1 ) )
 		{
 			TweenController.StartTween( -2, 2, 2, UpdatePosition, Tween.TweenTransition.Linear );
 		}
-		if( Input.GetKey( KeyCode.Alpha2 ) )
+		if( Input.GetKeyDown( KeyCode.Alpha2 ) )
 		{
 			TweenController.StartTween( -2, 2, 2, UpdatePosition, Tween.TweenTransition.EaseIn );
 		}
-		if( Input.GetKey( KeyCode.Alpha3 ) )
+		if( Input.GetKeyDown( KeyCode.Alpha3 ) )
 		{
 			TweenController.StartTween( -2, 2, 2, UpdatePosition, Tween.TweenTransition.EaseOut );
 		}
-		if( Input.GetKey( KeyCode.Alpha4 ) )
+		if( Input.GetKeyDown( KeyCode.Alpha4 ) )
 		{
 			TweenController.StartTween( -2, 2, 2, UpdatePosition, Tween.TweenTransition.EaseBoth );
 		}
-		if( Input.GetKey( KeyCode.Alpha5 ) )
+		if( Input.GetKeyDown( KeyCode.Alpha5 ) )
 		{
 			TweenController.StartTween( -2, 2, 2, UpdatePosition, Tween.TweenTransition.Overshoot );
 		}
-		if( Input.GetKey( KeyCode.Alpha6 ) )
+		if( Input.GetKeyDown( KeyCode.Alpha6 ) )
 		{
 			TweenController.StartTween( -2, 2, 2, UpdatePosition, Tween.TweenTransition.Anticipate );
 		}

@@ -171,7 +171,7 @@ namespace AstralStunt.Tests
 			roof.AddComponent<BoxCollider>();
 			roof.transform.position = new Vector3(0f, 3f, 0f);
 			roof.transform.localScale = new Vector3(100f, 1f, 100f);
-			Assert.Equal(new Color32(53, 53, 53, 255), ao.GetAO(Vector3.zero, false));
+			Assert.Equal(new Color32(26, 26, 26, 255), ao.GetAO(Vector3.zero, false));
 			Assert.Equal(new Color32(255, 255, 255, 255), ao.GetAO(Vector3.zero, true));
 
 			// a box 4 m long across the world's z at x = 10
@@ -218,9 +218,9 @@ namespace AstralStunt.Tests
 			Assert.Equal(6.5f, test.curveBraking.Evaluate(15f), 3);
 			Assert.Equal(0.998f, test.curveSlideDrag.Evaluate(0f), 3);
 			Assert.Equal(0.85f, test.curveSlideDrag.Evaluate(15f), 3);
-			Assert.Null(GameRun.Internal(locomotion, "m_accelerationCurve"));
+			Assert.NotNull(GameRun.Internal(locomotion, "m_accelerationCurve"));
 
-			// enabled again, it hands the sliders to the locomotion found the first time
+			// enabled again, it hands the sliders to the locomotion again
 			bike.SetActive(false);
 			test.speed = 0f;
 			bike.SetActive(true);

@@ -122,7 +122,9 @@ public class RiggedMeshCreatorTest : MonoBehaviour
 
         mesh.Optimize ();
         mesh.RecalculateBounds ();
-        mesh.RecalculateNormals ();
+        if (!normalsAllocated) {
+            mesh.RecalculateNormals ();
+        }
 
         GameObject go = new GameObject ("mergedMesh");
         go.layer = gameObject.layer;

@@ -75,7 +75,7 @@ namespace UnityEngine
 			get { return Quaternion.Mul(rotation, new Vector3(0, 1, 0)); }
 		}
 
-		internal Matrix4x4 localToWorldMatrix
+		public Matrix4x4 localToWorldMatrix
 		{
 			get
 			{

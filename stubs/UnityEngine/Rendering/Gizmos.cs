@@ -1,9 +1,10 @@
-// Stand-in for Unity's Gizmos (Unity can't be had here): the colour is kept; there is no scene view, so nothing is drawn.
+// Stand-in for Unity's Gizmos (Unity can't be had here): the colour and matrix are kept; there is no scene view, so nothing is drawn.
 namespace UnityEngine
 {
 	public static class Gizmos
 	{
 		public static Color color { get; set; }
+		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 
 		public static void DrawLine(Vector3 from, Vector3 to)
 		{

@@ -52,7 +52,7 @@ public class ParentConstraint : MonoBehaviour {
 			}
 		}
 
-		if (m_keepInitialOffset) {
+		if (m_keepInitialOffset && m_driver != null) {
 			m_posOffset = transform.position - m_driver.position;
 		}
 	}

@@ -46,6 +46,7 @@ public class LowPolyIncludeArea : MonoBehaviour
     {
         UpdateCollider();
         Gizmos.color = Color.green;
+        Gizmos.matrix = transform.localToWorldMatrix;
         Gizmos.DrawCube( m_boxCollider.center, m_boxCollider.size );
     }
 }

@@ -97,9 +97,9 @@ public class VertexAmbientOcclusion
             else
             {
                 Color gradColorMult = m_ambientGradient.Evaluate( currentHeightDeg / heightDegree );
-                colorMultiply.x += gradColorMult.r;
-                colorMultiply.y += gradColorMult.g;
-                colorMultiply.z += gradColorMult.b;
+                colorMultiply.x = gradColorMult.r;
+                colorMultiply.y = gradColorMult.g;
+                colorMultiply.z = gradColorMult.b;
             }
 
             // Raycast in 360 degrees circle around center (vertical axis)
