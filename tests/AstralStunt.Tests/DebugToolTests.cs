@@ -115,11 +115,11 @@ namespace AstralStunt.Tests
 		}
 
 		[Fact]
-		public void TestEventsListenerHearsItsEventOnceWithoutFiringItAgain()
+		public void TestEventsListenerRefiringItsEventIsStoppedAtTheSixthInTheFrame()
 		{
 			using (new GameRun(boot => boot.AddComponent<TestEvent>()))
 			{
-				Assert.Empty(Host.Log);
+				Assert.Equal(new[] { "Exception: StackOverflowException: Too many events triggered this frame - all further events will be skipped!\\nWanted to trigger: InputOk" }, Host.Log);
 			}
 		}
 

@@ -38,7 +38,7 @@ public class PointConstraint : MonoBehaviour
 			}
 		}
 
-		if( m_keepInitialOffset )
+		if( m_keepInitialOffset && m_driver != null )
 		{
 			m_offset = transform.position - m_driver.position;
 		}

@@ -13,6 +13,6 @@ public class TestEvent : MonoBehaviour
 	private void onOK()
 	{
 		Console.LogMessage("On on triggered...");
-        EventManager.RemoveListener(EventCollection.InputOk, onOK);
+        EventManager.TriggerEvent(EventCollection.InputOk);
     }
 }
