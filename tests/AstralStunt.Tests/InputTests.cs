@@ -196,6 +196,14 @@ namespace AstralStunt.Tests
 				Assert.Equal("Continue", run.Shown(TapLabel));
 				Assert.Equal(90f, Yaw, 1);
 				Assert.Equal(1, restart);
+
+				// a restart from the pause doesn't leave the section restarting on that event at the next finish
+				run.Press("PlayScreen(Clone)/MenuButton");
+				run.Wait(1f);
+				run.Press("Restart");
+				run.Wait(6f);
+				Assert.Equal(3, restart);
+				Assert.Equal("Continue", run.Shown(TapLabel));
 			}
 		}
 

@@ -272,11 +272,48 @@ namespace AstralStunt.Tests
 				Assert.Equal("Start", run.Shown(TapLabel));
 				Assert.Equal(TimeText(0f, 99999f), run.Shown(TimeLabel));
 
+				// resumed before the play screen's hide has ended, it stays shown
+				run.Press("PlayScreen(Clone)/MenuButton");
+				run.Wait(0.2f);
+				run.Press("Resume");
+				run.Wait(1f);
+				Assert.Equal("Start", run.Shown(TapLabel));
+
 				run.Press("PlayScreen(Clone)/MenuButton");
 				run.Wait(1f);
 				run.Press("Quit");
 				run.Wait(2f);
 				InMenuAtTheRouteOverview(run);
+			}
+		}
+
+		[Fact]
+		public void QuitAfterTheFinishLeavesNoContinueForTheMenuOrTheNextSession()
+		{
+			TestSection.Write("Coast_1", "Bay", finish: 15f);
+			TestSection.Write("Coast_2", "Bay", finish: 25f);
+			using (var run = new GameRun())
+			{
+				run.EnterSection();
+				Host.PointerDown(Accelerate);
+				run.Wait(5f);
+				Host.PointerUp(Accelerate);
+				Assert.Equal("Continue", run.Shown(TapLabel));
+				run.Press("PlayScreen(Clone)/MenuButton");
+				run.Wait(1f);
+				run.Press("Quit");
+				run.Wait(2f);
+				Host.PressKey(KeyCode.Return);
+				run.Wait(2f);
+				InMenuAtTheRouteOverview(run);
+
+				// Return on the next section's Start
+				run.Press("SectionPoint(Clone)[0]");
+				run.Wait(1f);
+				Host.PressKey(KeyCode.Return);
+				run.Wait(2f);
+				Assert.Equal("Coast_1", RouteManager.GetCurrentSectionScene());
+				AtStart(Bike.position);
 			}
 		}
 

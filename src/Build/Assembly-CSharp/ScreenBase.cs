@@ -132,7 +132,8 @@ public abstract class ScreenBase : MonoBehaviour
             {
                 hideScreen.isActive = false;
                 var transTime = hideScreen.OnHide();
-                GameTime.CallDelayed(() => hideScreen.gameObject.SetActive(false), transTime);
+                // unless it was shown again meanwhile
+                GameTime.CallDelayed(() => { if (!hideScreen.isActive) hideScreen.gameObject.SetActive(false); }, transTime);
             }
         }
         else

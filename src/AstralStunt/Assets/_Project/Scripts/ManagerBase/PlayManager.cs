@@ -13,6 +13,7 @@ public class PlayManager : Manager<PlayManager>
     private PlayScreen m_playScreen;
     private Scene m_loadedSectionScene;
     private bool m_running;
+    private bool m_inSession;
 
     public static Track track { get { return Instance.m_track; } }
 
@@ -29,6 +30,7 @@ public class PlayManager : Manager<PlayManager>
     {
         EventManager.RemoveListener(EventCollection.EnterPlayMode, StartPlaySession);
         m_track = null;
+        m_inSession = true;
 
         PlayerManager.InitializePlayMode();
         PrepareRun();
@@ -46,6 +48,9 @@ public class PlayManager : Manager<PlayManager>
         EventManager.RemoveListener(EventCollection.OnRun, Run);
         EventManager.RemoveListener(EventCollection.OnPhysicalCrash, Crash);
         EventManager.RemoveListener(EventCollection.OnFinishSection, FinishSection);
+        EventManager.RemoveListener(EventCollection.OnContinue, PrepareRun);
+        EventManager.RemoveListener(EventCollection.OnContinue, ContinueOnRoute);
+        m_inSession = false;
 
         ScreenBase.Hide<PlayScreen>();
         ScreenBase.Hide<PauseScreen>();
@@ -70,6 +75,8 @@ public class PlayManager : Manager<PlayManager>
     private void PrepareRun()
     {
         EventManager.RemoveListener(EventCollection.OnContinue, PrepareRun);
+        EventManager.RemoveListener(EventCollection.Input_ResumeFromPause, OnResumeFromPause);
+        EventManager.RemoveListener(EventCollection.Input_RestartSection, PrepareRun);
 
         EventManager.RemoveListener(EventCollection.Input_Pause, OnPause);
         EventManager.AddListener(EventCollection.Input_Pause, OnPause);
@@ -107,6 +114,13 @@ public class PlayManager : Manager<PlayManager>
         else
         {
             m_track = FindObjectOfType<Track>();
+        }
+
+        //the session ended while the section loaded
+        if (!m_inSession)
+        {
+            UnloadSection();
+            yield break;
         }
 
         OnTrackLoaded();
