@@ -92,6 +92,7 @@ public class PlayScreen : ScreenBase
 		EventManager.RemoveListener(EventCollection.OnFinishSection, OnFinish);
 		EventManager.RemoveListener(EventCollection.Input_TapPanel, OnTapPanel);
 		EventManager.RemoveListener(EventCollection.PlayScreenRestoredAfterPause, OnResumePaused);
+		EventManager.RemoveListener(EventCollection.ButtonEnter, OnTapPanel);
 	}
 
 	private void OnReadyToRun()
@@ -104,6 +105,7 @@ public class PlayScreen : ScreenBase
 
 	private void OnRun()
 	{
+		EventManager.RemoveListener(EventCollection.OnRun, OnRun);
 		HideTapPanel();
 	}
 
