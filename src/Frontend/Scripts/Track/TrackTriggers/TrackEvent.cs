@@ -43,8 +43,9 @@ public class TrackEvent : VehicleTrigger
                     eventReceiver[j].TriggerEvent(m_impact);
                 }
             } 
-            catch 
+            catch (System.Exception e)
             {
+                Debug.LogException(e, this);
             }
         }
     }

@@ -50,7 +50,7 @@ public class SplashScreen : ScreenBase
 	private void FadeOut()
 	{
 		EventManager.RemoveListener(EventCollection.HideSplashScreen, FadeOut);
-		TweenController.StartTween(1, 0, 1, SetAlpha, ScreenBase.Destroy<SplashScreen>, TweenTransition.EaseIn);
+		TweenController.StartTween(1, 0, m_fadeDuration, SetAlpha, ScreenBase.Destroy<SplashScreen>, TweenTransition.EaseIn);
 	}
 
 	private void SetAlpha(float alpha)
