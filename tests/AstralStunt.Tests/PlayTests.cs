@@ -147,7 +147,7 @@ namespace AstralStunt.Tests
 		public void HudArrowInTheSectionLeavesItsParentHidesItsArrowAndFollowsTheBikeFromReadyToRun()
 		{
 			string arrow = "{\"name\": \"Arrow\", \"components\": [{\"type\": \"Animator\", \"runtimeAnimatorController\": {\"type\": \"AnimatorController\","
-				+ " \"defaultState\": \"Blend Tree\", \"states\": [{\"name\": \"Blend Tree\"}]}}, {\"type\": \"ParentConstraint\"}, {\"type\": \"HudArrow\"}],"
+				+ " \"defaultState\": \"Blend Tree\", \"states\": [{\"name\": \"Blend Tree\"}]}}, {\"type\": \"ParentConstraint\"}, {\"type\": \"HudArrow\", \"m_accelerationColor\": {}}],"
 				+ " \"children\": [{\"name\": \"Mesh\", \"components\": [{\"type\": \"Renderer\", \"material\": {\"type\": \"Material\"}}]}]}";
 			TestSection.Write("Coast_1", "Bay", finish: 100f, more: arrow);
 			using (var run = new GameRun())
@@ -164,6 +164,12 @@ namespace AstralStunt.Tests
 				Assert.True(Bike.eulerAngles.y > 95f, "turned: " + Bike.eulerAngles.y);
 				Assert.True((hud.position - Bike.position).magnitude < 0.01f, "follows: " + hud.position);
 				Assert.Equal(Bike.eulerAngles.y, hud.eulerAngles.y, 1);
+				// shown while the player steers or rides, hidden when the controls are let go
+				Assert.True(hud.GetComponentInChildren<Renderer>().enabled);
+				Host.PointerUp(Accelerate);
+				Host.PointerUp("SteerField");
+				run.Wait(0.1f);
+				Assert.False(hud.GetComponentInChildren<Renderer>().enabled);
 			}
 		}
 

@@ -72,10 +72,12 @@ public class HudArrow : MonoBehaviour
     private void OnStartGameplay()
     {
         m_gameRunning = true;
+        m_showArrow = true;
 
         m_locomotion = PlayerManager.player.locomotion;
         m_parentConstraint.SetDriver(PlayerManager.player.playerTransform, false, false, true, false);
 
+        StopCoroutine("RunningLoop");
         StartCoroutine("RunningLoop");
     }
 
@@ -112,7 +114,10 @@ public class HudArrow : MonoBehaviour
             }
             else if (m_active)
             {
-                DebuggingOutput.Instance.AddOutput("hudArrow", "Arrow - Speed=#.## Turn=#.##\n\n\n\n\n");
+                if (DebuggingOutput.Instance != null)
+                {
+                    DebuggingOutput.Instance.AddOutput("hudArrow", "Arrow - Speed=#.## Turn=#.##\n\n\n\n\n");
+                }
 
                 m_meshRenderer.enabled = false;
                 m_active = false;
@@ -120,5 +125,8 @@ public class HudArrow : MonoBehaviour
 
             yield return null;
         }
+
+        m_meshRenderer.enabled = false;
+        m_active = false;
     }
 }
