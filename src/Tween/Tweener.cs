@@ -14,6 +14,7 @@ namespace Tween
 		private float m_invDuration;
 		private bool m_increasing;
 
+		private static int s_lastID;
 		private TweenID m_id;
 		public TweenID ID
 		{
@@ -22,7 +23,7 @@ namespace Tween
 
 		private void GenerateID()
 		{
-			int id = m_start.GetHashCode() + m_end.GetHashCode() + m_transition.GetHashCode() + m_updateListener.GetHashCode();
+			int id = ++s_lastID;
 
 			m_id.internalID = id;
 		}

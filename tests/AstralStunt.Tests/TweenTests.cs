@@ -50,6 +50,8 @@ namespace AstralStunt.Tests
 				bool completed = false;
 				TweenID id = TweenController.StartTween(0f, 10f, 1f, values.Add, () => completed = true);
 				TweenController.StartTween(0f, 1f, 1f, other.Add);
+				// a twin of the other (same start, end and listener, longer) cancelled at once leaves the other running
+				TweenController.CancelTween(TweenController.StartTween(0f, 1f, 2f, other.Add));
 				run.Wait(0.5f);
 				TweenController.CancelTween(id);
 				int count = values.Count;
