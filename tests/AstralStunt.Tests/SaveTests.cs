@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using StandIn;
 using UnityEngine;
@@ -58,6 +59,32 @@ namespace AstralStunt.Tests
 				run.Press("WorkshopButton");
 				run.Wait(2f);
 				Assert.Equal("Cross", run.Shown("Frame_partSelection/Part"));
+			}
+		}
+
+		[Fact]
+		public void DriverSavedWhereTheDecimalSeparatorIsACommaIsTheSameInTheNextRun()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			comma.NumberFormat.NumberDecimalSeparator = ",";
+			comma.NumberFormat.NumberGroupSeparator = ".";
+			CultureInfo.CurrentCulture = comma;
+			try
+			{
+				using (var run = new GameRun())
+				{
+					run.ToMainMenu();
+					run.Press("WorkshopButton");
+					run.Wait(2f);
+					Assert.Contains("sC=", PlayerPrefs.GetString("usr_driver", ""));
+					run.Restart();
+					Assert.Equal(new Color(1f, 0.875f, 0.75f, 1f), PlayerManager.player.driverParams.skinColor);
+				}
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
 			}
 		}
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 using Helper;
@@ -84,13 +85,13 @@ namespace SaveGame
 								
 							case "Color":
 								string[] rgba = value.Split (new char[] { ',' });
-								Color color = new Color (float.Parse (rgba [0]), float.Parse (rgba [1]), float.Parse (rgba [2]), float.Parse (rgba [3]));
+								Color color = new Color (float.Parse (rgba [0], CultureInfo.InvariantCulture), float.Parse (rgba [1], CultureInfo.InvariantCulture), float.Parse (rgba [2], CultureInfo.InvariantCulture), float.Parse (rgba [3], CultureInfo.InvariantCulture));
 								fields [i].SetValue (parameter, color);
 								break;
 								
 							case "Vector3":
 								string[] xyz = value.Split (new char[] { ',' });
-								Vector3 vector = new Vector3 (float.Parse (xyz [0]), float.Parse (xyz [1]), float.Parse (xyz [2]));
+								Vector3 vector = new Vector3 (float.Parse (xyz [0], CultureInfo.InvariantCulture), float.Parse (xyz [1], CultureInfo.InvariantCulture), float.Parse (xyz [2], CultureInfo.InvariantCulture));
 								fields [i].SetValue (parameter, vector);
 								break;
 								
@@ -125,12 +126,12 @@ namespace SaveGame
 					switch (fieldType.Name) {
 					case "Color":
 						Color color = (Color)parameters [i].GetValue (parameter);
-						value = color.r.ToString ("0.000") + "," + color.g.ToString ("0.000") + "," + color.b.ToString ("0.000") + "," + color.a.ToString ("0.000");
+						value = color.r.ToString ("0.000", CultureInfo.InvariantCulture) + "," + color.g.ToString ("0.000", CultureInfo.InvariantCulture) + "," + color.b.ToString ("0.000", CultureInfo.InvariantCulture) + "," + color.a.ToString ("0.000", CultureInfo.InvariantCulture);
 						break;
 						
 					case "Vector3":
 						Vector3 vector = (Vector3)parameters [i].GetValue (parameter);
-						value = vector.x + "," + vector.y + "," + vector.z;
+						value = vector.x.ToString (CultureInfo.InvariantCulture) + "," + vector.y.ToString (CultureInfo.InvariantCulture) + "," + vector.z.ToString (CultureInfo.InvariantCulture);
 						break;
 					
 					default:
