@@ -166,6 +166,11 @@ namespace AstralStunt.Tests
 				Assert.DoesNotContain(Host.Log, line => line.Contains("Invalid mesh name"));
 				Assert.Equal("Touring", run.Shown("Frame_partSelection/Part"));
 				float[] bars = MeterBars();
+				// a label whose key is set in the inspector shows its text from its start
+				var label = new GameObject("Label").AddComponent<UnityEngine.UI.Text>();
+				GameRun.Set(label.gameObject.AddComponent<LocalizedLabel>(), "m_locaKeyString", "speed");
+				run.Wait(0.1f);
+				Assert.Equal("Speed", label.text);
 
 				run.Press("Frame_partSelection/Next");
 				run.Wait(0.5f);

@@ -29,8 +29,14 @@ public class LocalizedLabel : MonoBehaviour, ILocalizable
         }
 
         m_locaKeyString = m_locaKeyString.ToUpper();
+        UpdateLabel();
 		
         EventManager.AddListener(EventCollection.ChangeLanguage, UpdateLabel);
+    }
+
+    void OnDestroy()
+    {
+        EventManager.RemoveListener(EventCollection.ChangeLanguage, UpdateLabel);
     }
 
     public void UpdateLabel()

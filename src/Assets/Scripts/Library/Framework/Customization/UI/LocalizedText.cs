@@ -25,6 +25,11 @@ public class LocalizedText : Text, ILocalizable
         }
     }
 
+    new private void OnDestroy()
+    {
+        EventManager.RemoveListener(EventCollection.ChangeLanguage, UpdateLanguage);
+    }
+
     public void UpdateLanguage()
     {
         text = LocalizationManager.GetLocalizedString(m_locaKeyString);
