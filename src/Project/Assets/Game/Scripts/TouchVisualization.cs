@@ -49,6 +49,11 @@ public class TouchVisualization : MonoBehaviour
 		UpdateVisualization(false, Vector2.zero, true, true, true);
 	}
 
+	private void OnDestroy()
+	{
+		EventManager.RemoveListener(EventCollection.ChangeDeviceOrientation, OnOrientationChange);
+	}
+
 	// unity bug: did not adjust rect transform within same update
 	private void OnOrientationChange()
 	{

@@ -26,6 +26,7 @@ public class CamShake : MonoBehaviour
 	{
 		m_strength = strength;
 		m_duration = duration;
+		StopCoroutine ("Shake");
 		StartCoroutine ("Shake");
 	}
 

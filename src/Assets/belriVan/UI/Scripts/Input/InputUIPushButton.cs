@@ -45,8 +45,10 @@ public class InputUIPushButton : MonoBehaviour, IPointerClickHandler
                     m_doubleClickEventReceiver();
                     m_lastClickTime = -1.0f;
                 }
-
-                StoreClick(data.position);
+                else
+                {
+                    StoreClick(data.position);
+                }
             }
             else
             {

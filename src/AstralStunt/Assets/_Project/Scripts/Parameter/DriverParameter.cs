@@ -14,11 +14,14 @@ public class DriverParameter : BaseParameter
     }
     public DriverParameter(bool applyDefaultSettings)
     {
-        fame = 0;
-        gender = Gender.Male;
-        hitpoints = 1;
-        name = "Anonymous Driver";
-        skinColor = new Color(1f, 0.875f, 0.75f, 1f) ;
+        if (applyDefaultSettings)
+        {
+            fame = 0;
+            gender = Gender.Male;
+            hitpoints = 1;
+            name = "Anonymous Driver";
+            skinColor = new Color(1f, 0.875f, 0.75f, 1f) ;
+        }
     }
 
     //access
@@ -26,7 +29,7 @@ public class DriverParameter : BaseParameter
     public Gender gender
     {
         get { return (Gender)gndr;}
-        set { gndr = (int)value; }
+        set { gndr = (int)value; FlagAsDirty(); }
     }
     public string name
     {
