@@ -12,7 +12,7 @@ public class SaveManager
 
     private bool m_isVersionUpgrade;
 	private int m_previousMainVersion = -1;
-	private int m_previosSubVersion = -1;
+	private int m_previousSubVersion = -1;
 
     private SaveManager()
     {
@@ -35,25 +35,25 @@ public class SaveManager
     public static bool IsVersionUpgrade(out int main, out int sub) 
 	{
         main = s_instance.m_previousMainVersion;
-        sub = s_instance.m_previosSubVersion;
+        sub = s_instance.m_previousSubVersion;
         return s_instance.m_isVersionUpgrade;
     }
 
     public static void CheckVersionUpgrade(int previousMainVersion, int previousSubVersion) 
 	{
         s_instance.m_previousMainVersion = previousMainVersion;
-        s_instance.m_previosSubVersion = previousSubVersion;
+        s_instance.m_previousSubVersion = previousSubVersion;
 
         // Upgrade when previousMainVersion is lower than current (eg 1.0.0 < 1.1.0) or
         // previousSubVersion is lower (eg 1.0.0 < 1.0.1) than the current version
         s_instance.m_isVersionUpgrade = s_instance.m_previousMainVersion < Version.MajorRelease
             || (s_instance.m_previousMainVersion == Version.MajorRelease 
-                && s_instance.m_previosSubVersion < Version.PatchLevel);
+                && s_instance.m_previousSubVersion < Version.PatchLevel);
 
         if (s_instance.m_isVersionUpgrade) {
 			var builder = Strings.GetStringBuilder();
 			builder.Append ("Version upgrade ");
-			builder.Append (s_instance.m_previousMainVersion).Append (".").Append (s_instance.m_previosSubVersion).Append (" -> ");
+			builder.Append (s_instance.m_previousMainVersion).Append (".").Append (s_instance.m_previousSubVersion).Append (" -> ");
 			builder.Append (Version.MajorRelease).Append (".").Append (Version.PatchLevel).Append (" - Checking for compatibility...");
 			
             Debug.Log (Strings.GetResultAndReleaseStringBuilder());

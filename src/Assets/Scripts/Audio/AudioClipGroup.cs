@@ -37,7 +37,7 @@ namespace Audio
         private float m_usageBalance = 0.5f;
 
         private float[] m_audioClipRandomRange;
-        private float[] m_audioClipNormalizedProbablity;
+        private float[] m_audioClipNormalizedProbability;
         private int[] m_audioClipUsage;
 
         private float m_probabilityBalance = 0.5f;
@@ -129,7 +129,7 @@ namespace Audio
 
                 for (int i = 0; i < m_audioClips.Count; i++)
                 {
-                    m_audioClipRandomRange[i] = (m_audioClipNormalizedProbablity[i] - (m_audioClipUsage[i] * usageTotal)) * m_usageBalance + m_audioClipNormalizedProbablity[i] * m_probabilityBalance;
+                    m_audioClipRandomRange[i] = (m_audioClipNormalizedProbability[i] - (m_audioClipUsage[i] * usageTotal)) * m_usageBalance + m_audioClipNormalizedProbability[i] * m_probabilityBalance;
                 }
 
                 // Make sure not going to run out later if numbers are off, also they have to add up to 1
@@ -190,7 +190,7 @@ namespace Audio
             m_probabilityBalance = 1f - m_usageBalance;
             m_usages = 0;
 
-            m_audioClipNormalizedProbablity = new float[m_audioClips.Count];
+            m_audioClipNormalizedProbability = new float[m_audioClips.Count];
             m_audioClipRandomRange = new float[m_audioClips.Count];
             m_audioClipUsage = new int[m_audioClips.Count];
 
@@ -234,8 +234,8 @@ namespace Audio
             for (int i = 0; i < m_audioClips.Count; i++)
             {
                 m_audioClipUsage[i] = 0;
-                m_audioClipNormalizedProbablity[i] = m_audioClips[i].probability * totalProb;
-                m_audioClipRandomRange[i] = m_audioClipNormalizedProbablity[i];
+                m_audioClipNormalizedProbability[i] = m_audioClips[i].probability * totalProb;
+                m_audioClipRandomRange[i] = m_audioClipNormalizedProbability[i];
             }
 
             m_initialized = true;

@@ -6,19 +6,19 @@ namespace Helper
 	public class Strings
 	{
 		static StringBuilder s_stringBuilder;
-		static bool s_stringBuilderAvaiable;
+		static bool s_stringBuilderAvailable;
 
 		public static StringBuilder GetStringBuilder()
 		{
 			if (s_stringBuilder == null)
 			{
 				s_stringBuilder = new StringBuilder( 127 );
-				s_stringBuilderAvaiable = true;
+				s_stringBuilderAvailable = true;
 			}
 
-			if( s_stringBuilderAvaiable )
+			if( s_stringBuilderAvailable )
 			{
-				s_stringBuilderAvaiable = false;
+				s_stringBuilderAvailable = false;
 				return s_stringBuilder;
 			}
 			else
@@ -31,7 +31,7 @@ namespace Helper
 		{
 			string result = s_stringBuilder.ToString();
 			s_stringBuilder.Length = 0;
-			s_stringBuilderAvaiable = true;
+			s_stringBuilderAvailable = true;
 			return result;
 		}
 	}

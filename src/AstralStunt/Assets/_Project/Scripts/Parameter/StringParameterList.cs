@@ -5,9 +5,9 @@ public class StringParameterList : List<string>
     public StringParameterList()
     {
     }
-    public StringParameterList(string valuesSeperatedBySpace)
+    public StringParameterList(string valuesSeparatedBySpace)
     {
-        var nameArray = valuesSeperatedBySpace.Split(new char[1] { ' '}, System.StringSplitOptions.RemoveEmptyEntries);
+        var nameArray = valuesSeparatedBySpace.Split(new char[1] { ' '}, System.StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < nameArray.Length; i++)
         {
             Add(nameArray[i]);

@@ -105,12 +105,12 @@ public class VehicleParameter : VehicleProtectedParameter
     private void CalculateNormalizedParameter()
     {
         m_normalizedLocomotionParameter = new LocomotionParameter(
-                                          (m_locomotionParameter.speed - Database.MinimumConfiguration.speed) / (Database.MaxiumConfiguration.speed),
-                                          (m_locomotionParameter.acceleration - Database.MinimumConfiguration.acceleration) / (Database.MaxiumConfiguration.acceleration),
-                                          (m_locomotionParameter.braking - Database.MinimumConfiguration.braking) / (Database.MaxiumConfiguration.braking),
-                                          (m_locomotionParameter.handling - Database.MinimumConfiguration.handling) / (Database.MaxiumConfiguration.handling),
-                                          (m_locomotionParameter.grip - Database.MinimumConfiguration.grip) / (Database.MaxiumConfiguration.grip),
-                                          (m_locomotionParameter.weight - Database.MinimumConfiguration.weight) / (Database.MaxiumConfiguration.weight)
+                                          (m_locomotionParameter.speed - Database.MinimumConfiguration.speed) / (Database.MaximumConfiguration.speed),
+                                          (m_locomotionParameter.acceleration - Database.MinimumConfiguration.acceleration) / (Database.MaximumConfiguration.acceleration),
+                                          (m_locomotionParameter.braking - Database.MinimumConfiguration.braking) / (Database.MaximumConfiguration.braking),
+                                          (m_locomotionParameter.handling - Database.MinimumConfiguration.handling) / (Database.MaximumConfiguration.handling),
+                                          (m_locomotionParameter.grip - Database.MinimumConfiguration.grip) / (Database.MaximumConfiguration.grip),
+                                          (m_locomotionParameter.weight - Database.MinimumConfiguration.weight) / (Database.MaximumConfiguration.weight)
                                           );
     }
 

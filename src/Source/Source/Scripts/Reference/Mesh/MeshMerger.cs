@@ -14,7 +14,7 @@ public class MeshMerger : MonoBehaviour
 
     public void CreateMesh( string[] names )
     {
-        List<SkinnedMeshRenderer> nameEditMeshList = new List<SkinnedMeshRenderer>( m_basePartMeshes );
+        List<SkinnedMeshRenderer> sourceMeshes = new List<SkinnedMeshRenderer>( m_basePartMeshes );
 
         for( int i = 0; i < names.Length; i++ )
         {
@@ -23,7 +23,7 @@ public class MeshMerger : MonoBehaviour
                 Transform tmp = m_meshGroup.Find( names[i].Trim() );
                 SkinnedMeshRenderer smr = tmp.GetComponent<SkinnedMeshRenderer>();
 
-                nameEditMeshList.Add( smr );
+                sourceMeshes.Add( smr );
             }
             catch( Exception e )
             {
@@ -31,7 +31,7 @@ public class MeshMerger : MonoBehaviour
             }
         }
 
-        GameObject newMesh = CreateMergedSkinnedMeshRenderer( nameEditMeshList.ToArray() );
+        GameObject newMesh = CreateMergedSkinnedMeshRenderer( sourceMeshes.ToArray() );
         newMesh.transform.parent = transform;
         newMesh.transform.localPosition = Vector3.zero;
         newMesh.transform.localRotation = Quaternion.identity;

@@ -57,7 +57,7 @@ public class Database
     {
         get { return Instance.m_partTypes; }
     }
-    public static LocomotionParameter MaxiumConfiguration
+    public static LocomotionParameter MaximumConfiguration
     {
         get { return Instance.m_maximumConfiguration; }
     }
