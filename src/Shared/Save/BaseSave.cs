@@ -116,32 +116,32 @@ namespace SaveGame
 		protected string Params2String (BaseParameter parameter)
 		{
 			StringBuilder builder = Strings.GetStringBuilder ();
-			FieldInfo[] parameters = parameter.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			FieldInfo[] fields = parameter.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 
-			for (int i = 0; i < parameters.Length; i++) {
-				Type fieldType = parameters [i].FieldType; // for convenience
+			for (int i = 0; i < fields.Length; i++) {
+				Type fieldType = fields [i].FieldType; // for convenience
 
 				string value = string.Empty;
 				try {
 					switch (fieldType.Name) {
 					case "Color":
-						Color color = (Color)parameters [i].GetValue (parameter);
+						Color color = (Color)fields [i].GetValue (parameter);
 						value = color.r.ToString ("0.000", CultureInfo.InvariantCulture) + "," + color.g.ToString ("0.000", CultureInfo.InvariantCulture) + "," + color.b.ToString ("0.000", CultureInfo.InvariantCulture) + "," + color.a.ToString ("0.000", CultureInfo.InvariantCulture);
 						break;
 						
 					case "Vector3":
-						Vector3 vector = (Vector3)parameters [i].GetValue (parameter);
+						Vector3 vector = (Vector3)fields [i].GetValue (parameter);
 						value = vector.x.ToString (CultureInfo.InvariantCulture) + "," + vector.y.ToString (CultureInfo.InvariantCulture) + "," + vector.z.ToString (CultureInfo.InvariantCulture);
 						break;
 					
 					default:
-						value = parameters [i].GetValue (parameter).ToString ();
+						value = fields [i].GetValue (parameter).ToString ();
 						break;
 					}
 				} catch (Exception e) {
-					Debug.LogException (new Exception ("Failed to convert parameter to string (Type: " + fieldType.Name + ", Field: " + parameters [i].Name, e));
+					Debug.LogException (new Exception ("Failed to convert parameter to string (Type: " + fieldType.Name + ", Field: " + fields [i].Name, e));
 				}
-				builder.Append (parameters [i].Name).Append ("=").Append (value).Append ("\t");
+				builder.Append (fields [i].Name).Append ("=").Append (value).Append ("\t");
 			}
 
 			return Strings.GetResultAndReleaseStringBuilder ();

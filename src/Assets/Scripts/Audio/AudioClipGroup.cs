@@ -123,13 +123,13 @@ namespace Audio
 
             if (m_useAdvancedRandomizationBalance)
             {
-                float usageTotal = 1f;
+                float oneOverUsages = 1f;
                 if (m_usages > 0)
-                    usageTotal /= m_usages;
+                    oneOverUsages /= m_usages;
 
                 for (int i = 0; i < m_audioClips.Count; i++)
                 {
-                    m_audioClipRandomRange[i] = (m_audioClipNormalizedProbability[i] - (m_audioClipUsage[i] * usageTotal)) * m_usageBalance + m_audioClipNormalizedProbability[i] * m_probabilityBalance;
+                    m_audioClipRandomRange[i] = (m_audioClipNormalizedProbability[i] - (m_audioClipUsage[i] * oneOverUsages)) * m_usageBalance + m_audioClipNormalizedProbability[i] * m_probabilityBalance;
                 }
 
                 // Make sure not going to run out later if numbers are off, also they have to add up to 1

@@ -109,10 +109,10 @@ public class SoundFXPlayer : MonoBehaviour
 
 		for (int i = 0; i < MAX_SOURCES; i++)
 		{
-			GameObject soundFxPlayer = new GameObject("audioSource_" + i.ToString("000"));
-			m_audioSources[i] = soundFxPlayer.AddComponent<AudioSource>();
+			GameObject sourceObj = new GameObject("audioSource_" + i.ToString("000"));
+			m_audioSources[i] = sourceObj.AddComponent<AudioSource>();
 			m_sourceActive[i] = false;
-			soundFxPlayer.transform.parent = this.transform;
+			sourceObj.transform.parent = this.transform;
 		}
 	}
 

@@ -1,14 +1,14 @@
 public class State_Menu_Base : State_Base {
 
-	private StateMachine_Menu m_stateMachineBase = null;
+	private StateMachine_Menu m_stateMachine = null;
 
 	protected StateMachine_Menu stateMachine {
 		get {
-			return m_stateMachineBase;
+			return m_stateMachine;
 		}
 	}
 
 	protected override void SetStateMachine (StateMachine_Base stateMachineBase) {
-		m_stateMachineBase = (StateMachine_Menu)stateMachineBase;
+		m_stateMachine = (StateMachine_Menu)stateMachineBase;
 	}
 }

@@ -121,8 +121,8 @@ public class Player
 
     private void CreateRagdollInstance()
     {
-        GameObject vehicle = Factory.Ragdoll(m_playerID);
-        m_ragdollTransform = vehicle.transform;
+        GameObject ragdoll = Factory.Ragdoll(m_playerID);
+        m_ragdollTransform = ragdoll.transform;
         m_ragdollDirty = false;
     }
 

@@ -16,16 +16,16 @@ public static class Extensions {
 	}
 
 	public static Transform FindTransformByNameInHierarchy (this Transform root, string name) {
-		Transform result = null;
+		Transform child = null;
 
 		for (int i = 0; i < root.childCount; i++) {
-			result = root.GetChild (i);
-			if (result.name == name) {
-				return result;
+			child = root.GetChild (i);
+			if (child.name == name) {
+				return child;
 			}
 
 			// continue search down the hierarchy
-			Transform childResult = FindTransformByNameInHierarchy (result, name);
+			Transform childResult = FindTransformByNameInHierarchy (child, name);
 			if (childResult != null) {
 				return childResult;
 			}

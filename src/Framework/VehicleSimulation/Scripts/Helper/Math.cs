@@ -8,9 +8,9 @@ namespace Helper {
 		 */
 		public static Vector2 Vector2Rotate (Vector2 input, float rotationDeg) {
 			// convert to rotation in degrees to rad
-			rotationDeg = Mathf.Deg2Rad * rotationDeg;
-			float sin = Mathf.Sin(rotationDeg);
-			float cos = Mathf.Cos(rotationDeg);
+			float rotationRad = Mathf.Deg2Rad * rotationDeg;
+			float sin = Mathf.Sin(rotationRad);
+			float cos = Mathf.Cos(rotationRad);
 
 			Vector2 result = new Vector2(
 				(input.x * cos) - (input.y * sin),
@@ -21,9 +21,9 @@ namespace Helper {
 
 		public static Vector2D Vector2Rotate (Vector2D input, float rotationDeg) {
 			// convert to rotation in degrees to rad
-			rotationDeg = Mathf.Deg2Rad * rotationDeg;
-			float sin = Mathf.Sin(rotationDeg);
-			float cos = Mathf.Cos(rotationDeg);
+			float rotationRad = Mathf.Deg2Rad * rotationDeg;
+			float sin = Mathf.Sin(rotationRad);
+			float cos = Mathf.Cos(rotationRad);
 
 			Vector2D result = new Vector2D(
 				(input.x * cos) - (input.z * sin),

@@ -85,10 +85,10 @@ public class RouteScreen : ScreenBase
         }
         go.SetActive(true);
 
-        var cameraPos = CameraManager.menuCamera.camera.WorldToViewportPoint(psp.transform.position);
+        var viewportPos = CameraManager.menuCamera.camera.WorldToViewportPoint(psp.transform.position);
         var rect = (RectTransform)go.transform;
-        rect.anchorMin = cameraPos;
-        rect.anchorMax = cameraPos;
+        rect.anchorMin = viewportPos;
+        rect.anchorMax = viewportPos;
         rect.localScale = Vector3.zero;
         go.GetComponent<UIAnim_Scale>(true).PopIn(0.5f);
 

@@ -52,8 +52,8 @@ public class WorkshopScreen : ScreenBase
 	{
 		var partsSwitcher = GetComponentInChildren<PartsSwitcher>();
 		var meter = GetComponentInChildren<VehicleParameterMeter>();
-		var player = PlayerManager.player.activeVehicleParams;
-		partsSwitcher.Setup(meter, player);
+		var vehicleParams = PlayerManager.player.activeVehicleParams;
+		partsSwitcher.Setup(meter, vehicleParams);
 	}
 
 	#endregion

@@ -135,11 +135,11 @@ public class Locomotion3DCurves
             float breakpoint3 = 0.5f;
 
             // grip defines how well large base of tire is affected
-            float maxBrakeSpeedAbs = m_parameter.grip * 0.5f + 0.5f;
+            float gripFactor = m_parameter.grip * 0.5f + 0.5f;
 
             // braking force is defined by braking parameter
-            float maxBrakeValue1 = maxBrakeSpeedAbs * (1.0f + m_parameter.braking * 2.0f);
-            float maxBrakeValue2 = maxBrakeSpeedAbs *  (TOP_BRAKE_MIN + m_parameter.braking * (TOP_BRAKE_MAX - TOP_BRAKE_MIN)) - maxBrakeValue1;
+            float maxBrakeValue1 = gripFactor * (1.0f + m_parameter.braking * 2.0f);
+            float maxBrakeValue2 = gripFactor *  (TOP_BRAKE_MIN + m_parameter.braking * (TOP_BRAKE_MAX - TOP_BRAKE_MIN)) - maxBrakeValue1;
             float breakFactor = 0.9f;
             float mixFactor = 0.85f;
 

@@ -22,12 +22,12 @@ namespace Factorys
 
             for( int i = 0; i < Database.PartTypeCount; i++ )
             {
-                string part = vehicleParam.GetPart( i );
-                Part p = Database.PartLists( i ).GetByName( part );
+                string partName = vehicleParam.GetPart( i );
+                Part part = Database.PartLists( i ).GetByName( partName );
 
-                string[] partNames = p.prefabName.Split( new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries );
+                string[] prefabNames = part.prefabName.Split( new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries );
 
-                meshNames.AddRange( partNames );
+                meshNames.AddRange( prefabNames );
             }
 
             m_meshNames = meshNames.ToArray();

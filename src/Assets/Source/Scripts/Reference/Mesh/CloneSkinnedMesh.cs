@@ -19,13 +19,13 @@ public class CloneSkinnedMesh : MonoBehaviour
         GameObject obj = new GameObject( "mergedMesh" );
         obj.layer = gameObject.layer;
 
-        SkinnedMeshRenderer sourceSMREdit = obj.AddComponent<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer clonedSMR = obj.AddComponent<SkinnedMeshRenderer>();
 
-        sourceSMREdit.bones = FindBonesByName( transform, sourceSMR.bones );
-        sourceSMREdit.rootBone = FindBoneByName( transform, sourceSMR.rootBone.name );
-        sourceSMREdit.sharedMesh = sourceSMR.sharedMesh;
-        sourceSMREdit.material = sourceSMR.sharedMaterial;
-        sourceSMREdit.localBounds = sourceSMR.sharedMesh.bounds;
+        clonedSMR.bones = FindBonesByName( transform, sourceSMR.bones );
+        clonedSMR.rootBone = FindBoneByName( transform, sourceSMR.rootBone.name );
+        clonedSMR.sharedMesh = sourceSMR.sharedMesh;
+        clonedSMR.material = sourceSMR.sharedMaterial;
+        clonedSMR.localBounds = sourceSMR.sharedMesh.bounds;
 
         return obj;
     }

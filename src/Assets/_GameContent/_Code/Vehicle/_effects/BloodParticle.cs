@@ -12,11 +12,11 @@ public class BloodParticle : MonoBehaviour
 
     void Start()
     {
-        var detectors = GetComponentsInChildren<Rigidbody>();
+        var rigidbodies = GetComponentsInChildren<Rigidbody>();
 
-        for (int i = 0; i < detectors.Length; i++)
+        for (int i = 0; i < rigidbodies.Length; i++)
         {
-            var detector = detectors[i].gameObject.GetComponent<CollisionDetector>(true);
+            var detector = rigidbodies[i].gameObject.GetComponent<CollisionDetector>(true);
             detector.CollisionStay += OnCollisionStay;
         }
 

@@ -139,8 +139,8 @@ public class Database
     }
     private string GetID(object target, int index)
     {
-        string removeRow = target.GetType().FullName;
-        string fieldTypeName = removeRow.Remove(removeRow.Length - 3) + "+rowIds";
+        string rowTypeName = target.GetType().FullName;
+        string fieldTypeName = rowTypeName.Remove(rowTypeName.Length - 3) + "+rowIds";
         Type fieldType = Type.GetType(fieldTypeName);
         FieldInfo[] fields = fieldType.GetFields(BindingFlags.Static | BindingFlags.Public);
 

@@ -85,8 +85,8 @@ public class InputMethod_Gamepad : InputMethod
         float tempSteer = 0f;
         float tempAcceleration = 0f;
 
-		float direction2D = m_inputDirection.sqrMagnitude;
-		if (direction2D > 0.01f)
+		float inputSqrMagnitude = m_inputDirection.sqrMagnitude;
+		if (inputSqrMagnitude > 0.01f)
         {
             //Transform player forward into direction space
             Vector3 tempFor = m_playerTransform.forward;
@@ -129,13 +129,13 @@ public class InputMethod_Gamepad : InputMethod
             float sign = Mathf.Sign(Vector2D.Dot(m_playerForward2D, otherVec));
 
             //Calculate magnitude to multiply steer by
-            float dirDataMulti = Mathf.Sqrt(direction2D);
+            float inputMagnitude = Mathf.Sqrt(inputSqrMagnitude);
 
             if (tempSteer < 0f)
             {
                 tempSteer = Mathf.Pow(tempSteer, 10f);
             }
-            tempSteer = (1f - tempSteer * tempSteer) * dirDataMulti * sign;
+            tempSteer = (1f - tempSteer * tempSteer) * inputMagnitude * sign;
         }
 
         m_filteredSteer = Mathf.Lerp(m_filteredSteer, tempSteer, m_filterStrength * GameTime.deltaTime);

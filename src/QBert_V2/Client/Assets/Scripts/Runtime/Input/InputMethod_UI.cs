@@ -201,10 +201,10 @@ public class InputMethod_UI : InputMethod
         m_filteredSteer = Mathf.Lerp(m_filteredSteer, -m_steerInputField.GetCurrentDragX() * m_steerInputScale * (m_controlMode == UIControlMode.ConstantInverse ? -1f : 1f), m_filterStrength * Time.deltaTime);
 
         //Computing new acceleration via buttons
-        float paccel = m_accelerationButton.GetAnalogPress();
-        float paccel2 = m_decelerationButton.GetAnalogPress();
+        float accelerationPress = m_accelerationButton.GetAnalogPress();
+        float decelerationPress = m_decelerationButton.GetAnalogPress();
 
-        float tempAccel = paccel - paccel2;
+        float tempAccel = accelerationPress - decelerationPress;
         //Extra acceleration on low speeds.
         tempAccel += 0.01f;  
         //Sliding penalty for extreme turns
