@@ -23,9 +23,7 @@ namespace Tween
 
 		private void GenerateID()
 		{
-			int id = ++s_lastID;
-
-			m_id.internalID = id;
+			m_id.internalID = ++s_lastID;
 		}
 
 		public bool hasFinished { get; private set; }

@@ -121,10 +121,10 @@ public struct Vector2D
 	#region Operator Overloading
 
 	// implicit conversions
-	public static implicit operator Vector2D( Vector2 v2 ) { Vector2D v2d = new Vector2D( v2 ); return v2d; }
-	public static implicit operator Vector2D( Vector3 v3 ) { Vector2D v2d = new Vector2D( v3 ); return v2d; }
-	public static implicit operator Vector2( Vector2D v2D ) { Vector2 v2 = new Vector2( v2D.x, v2D.z ); return v2; }
-	public static implicit operator Vector3( Vector2D v2D ) { Vector3 v3 = new Vector3( v2D.x, 0, v2D.z ); return v3; }
+	public static implicit operator Vector2D( Vector2 v2 ) { return new Vector2D( v2 ); }
+	public static implicit operator Vector2D( Vector3 v3 ) { return new Vector2D( v3 ); }
+	public static implicit operator Vector2( Vector2D v2D ) { return new Vector2( v2D.x, v2D.z ); }
+	public static implicit operator Vector3( Vector2D v2D ) { return new Vector3( v2D.x, 0, v2D.z ); }
 
 	// operations between two Vector2Ds
 	public static Vector2D operator +( Vector2D a, Vector2D b ) { return new Vector2D( a.x + b.x, a.z + b.z ); }

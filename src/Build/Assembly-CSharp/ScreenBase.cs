@@ -116,8 +116,7 @@ public abstract class ScreenBase : MonoBehaviour
         {
             Debug.LogException(new System.ArgumentException("Could not find entry for " + type.Name + " asset in ResourceCollection.UI.Screens"));
         }
-        string path = (string)prop.GetValue(null, null);
-        return path;
+        return (string)prop.GetValue(null, null);
     }
 
     /// <summary>

@@ -86,9 +86,7 @@ namespace SaveGame
 
 		private VehicleParameter CreateVehicleParameter(int slot)
 		{
-			var value = m_vehicles[slot];
-			var parameter = CreateParameter<VehicleParameter>(value);
-			return parameter;
+			return CreateParameter<VehicleParameter>(m_vehicles[slot]);
 		}
 	}
 }

@@ -63,7 +63,7 @@ public class CameraManager : Manager<CameraManager>
 	T LoadCamera<T>( string path ) where T : Component
 	{
 		GameObject camGO = Resources.Load<GameObject>( path );
-		GameObject camInstance = GameObject.Instantiate( camGO ) as GameObject;
+		GameObject camInstance = GameObject.Instantiate( camGO );
 		return camInstance.GetComponent<T>();
 	}
 

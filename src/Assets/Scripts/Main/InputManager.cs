@@ -88,7 +88,7 @@ public class InputManager : Manager<InputManager>
 		}
 
 		GameObject inputMethodGO = Resources.Load<GameObject>( inputPath );
-		GameObject go = Instantiate( inputMethodGO ) as GameObject;
+		GameObject go = Instantiate( inputMethodGO );
 		m_currentInputMethod = go.GetComponent<InputMethod>();
 		int playerID = 0;
 		m_currentInputMethod.Initialize( playerID );

@@ -5,7 +5,7 @@ public abstract class Manager : MonoBehaviour
 {
 	public static void Create<T>( GameObject target ) where T : Manager<T>
 	{
-		Manager<T> instance = (Manager<T>)target.AddComponent<T>();
+		Manager<T> instance = target.AddComponent<T>();
 		instance.InitializeInternal();
 		instance.Initialize();
 	}

@@ -12,11 +12,10 @@ namespace Helper {
 			float sin = Mathf.Sin(rotationRad);
 			float cos = Mathf.Cos(rotationRad);
 
-			Vector2 result = new Vector2(
+			return new Vector2(
 				(input.x * cos) - (input.y * sin),
 				(input.x * sin) + (input.y * cos)
 			);
-			return result;
 		}
 
 		public static Vector2D Vector2Rotate (Vector2D input, float rotationDeg) {
@@ -25,11 +24,10 @@ namespace Helper {
 			float sin = Mathf.Sin(rotationRad);
 			float cos = Mathf.Cos(rotationRad);
 
-			Vector2D result = new Vector2D(
+			return new Vector2D(
 				(input.x * cos) - (input.z * sin),
 				(input.x * sin) + (input.z * cos)
 			);
-			return result;
 		}
 
 		public static int CountIntDigits (int n) {

@@ -36,9 +36,8 @@ public class UIAnim_Fade : MonoBehaviour
     private void SetVisibility( float s )
     {
         m_alpha = s;
-        float a = m_alpha * m_origAlpha;
         Color c = m_target.color;
-        c.a = a;
+        c.a = m_alpha * m_origAlpha;
         m_target.color = c;
     }
 }

@@ -181,8 +181,7 @@ public class Locomotion3DCurves
             keyframes[1].outTangent = 2.5f * ((keyframes[2].value) - (keyframes[0].value)) / (keyframes[2].time - keyframes[0].time);
             keyframes[1].inTangent = keyframes[1].outTangent;
 
-            var retCurve = new AnimationCurve(keyframes);
-            return retCurve;
+            return new AnimationCurve(keyframes);
         }
     }
     #endregion

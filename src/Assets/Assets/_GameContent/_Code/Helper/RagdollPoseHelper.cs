@@ -49,7 +49,7 @@ public class RagdollPoseHelper
         {
             int ragdollID = constraints[i].Driver.GetInstanceID();
             // search for parent in driverTransform
-            Transform trans = m_driverTransform.FindTransformByNameInHierarchy(((Object)constraints[i]).name);
+            Transform trans = m_driverTransform.FindTransformByNameInHierarchy(constraints[i].name);
             m_ragdollID2SourceTransform.Add(ragdollID, trans);
 
         }

@@ -78,7 +78,6 @@ public class VehicleParameter : VehicleProtectedParameter
 
         for (int i = 0; i < Database.PartTypeCount; ++i)
         {
-            string type = Database.PartTypes[i];
             string partName = GetPart(i);
 
             Database.PartLists(i).ValidatePart(partName);

@@ -121,8 +121,7 @@ public class VertexAmbientOcclusion
                 }
             }
 
-            Vector3 raycastScaled = colorMultiply * ( ( totalRaysInStep - totalShortRays ) );
-            raycastWeighted += raycastScaled;
+            raycastWeighted += colorMultiply * ( totalRaysInStep - totalShortRays );
             raycastTotal += colorMultiply * ( totalRaysInStep );
             totalShortRaysWeighted += totalShortRays;
         }

@@ -56,8 +56,7 @@ public class MeshMerger : MonoBehaviour
 
         for( int i = 0; i < sources.Length; i++ )
         {
-            Dictionary<int, int> boneLook = CreateBoneList( sources[i].bones, sources[i].sharedMesh.bindposes, ref bones, ref bindPoses );
-            m_boneLookUp.Add( boneLook );
+            m_boneLookUp.Add( CreateBoneList( sources[i].bones, sources[i].sharedMesh.bindposes, ref bones, ref bindPoses ) );
         }
 
         bool hasUVs = false;

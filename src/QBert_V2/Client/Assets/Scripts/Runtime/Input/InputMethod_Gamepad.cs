@@ -83,7 +83,6 @@ public class InputMethod_Gamepad : InputMethod
         }
 
         float tempSteer = 0f;
-        float tempAcceleration = 0f;
 
 		float inputSqrMagnitude = m_inputDirection.sqrMagnitude;
 		if (inputSqrMagnitude > 0.01f)
