@@ -68,7 +68,7 @@ public struct Vector2D
 	
 	public static float Angle( Vector2D from, Vector2D to )
 	{
-		return Mathf.Acos( Mathf.Clamp( Dot( from.normalized, to.normalized ), -1f, 1f ) ) * 57.29578f;
+		return Mathf.Acos( Mathf.Clamp( Dot( from.normalized, to.normalized ), -1f, 1f ) ) * Mathf.Rad2Deg;
 	}
 
 	public static float Distance( Vector2D a, Vector2D b )

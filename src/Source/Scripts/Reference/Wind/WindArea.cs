@@ -26,7 +26,7 @@ public class WindArea : MonoBehaviour
     private void Start()
     {
         m_shaderID_wind = Shader.PropertyToID( "_Wind" );
-        m_wind = new Vector4( 0, 0, 0, 0 );
+        m_wind = Vector4.zero;
     }
 
     private void Update()

@@ -97,7 +97,7 @@ public class Locomotion3DCurves
             float breakpoint3 = 0.5f;
 
             // The car will become more controllable if we drive slowly and/or if the handling parameter is high
-            float tmp = 5.0f + (m_parameter.handling * (LOW_HANDLING_MAX - LOW_HANDLING_MIN));
+            float tmp = LOW_HANDLING_MIN + (m_parameter.handling * (LOW_HANDLING_MAX - LOW_HANDLING_MIN));
             float maxSteerAngleMin = TOP_HANDLING_MIN + m_parameter.handling * (TOP_HANDLING_MAX - TOP_HANDLING_MIN) - tmp;
             float maxSteerAngleFactor = 0.9f;
 
@@ -138,7 +138,7 @@ public class Locomotion3DCurves
             float gripFactor = m_parameter.grip * 0.5f + 0.5f;
 
             // braking force is defined by braking parameter
-            float maxBrakeValue1 = gripFactor * (1.0f + m_parameter.braking * 2.0f);
+            float maxBrakeValue1 = gripFactor * (LOW_BRAKE_MIN + m_parameter.braking * (LOW_BRAKE_MAX - LOW_BRAKE_MIN));
             float maxBrakeValue2 = gripFactor *  (TOP_BRAKE_MIN + m_parameter.braking * (TOP_BRAKE_MAX - TOP_BRAKE_MIN)) - maxBrakeValue1;
             float breakFactor = 0.9f;
             float mixFactor = 0.85f;

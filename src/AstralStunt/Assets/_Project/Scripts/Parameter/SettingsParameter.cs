@@ -27,7 +27,7 @@ public class SettingsParameter : BaseParameter
             SetDefaultInput();
             inUIMode = (int)InputMethod_UI.UIControlMode.DirectClick;
             pos = Vector3.zero;
-            lang = 0;
+            lang = (int)LocalizationManager.Language.en;
             qLevel = QualityManager.defaultLevel;
             postFX = (int)Flag.yes;
             mainVn = 0;
