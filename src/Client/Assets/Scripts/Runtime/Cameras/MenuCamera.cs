@@ -9,7 +9,6 @@ using UnityEngine.Events;
 *
 * Allows slight motion of the camera to accomodate smooth panning
 * of the camera across several stops.
-* export:camera:01
 */
 //================================================================
 public class MenuCamera : CameraBase

@@ -7,7 +7,6 @@ using UnityEngine;
 * 
 * Acts as a central location for positional values and other
 * various tunable parameters with scene scope.
-* export:camera:06
 */
 //================================================================
 public static class ParameterCollection

@@ -7,7 +7,6 @@ using UnityEngine;
 * @brief Camera behaviors while in play mode.
 *
 * Follows the player using the attached FollowCamera.
-* export:camera:02
 */
 //================================================================
 public class PlayCamera : CameraBase

@@ -10,7 +10,6 @@ namespace ResourceCollection
 		* @brief Sub-collection of Resource directories residing in the "/Resources/GUI/" path.
 		* 
 		* Acts as the parent to the Screens collection.
-		* export:xx
 		*/
 		//================================================================
 		public static class Base
@@ -27,7 +26,6 @@ namespace ResourceCollection
 		* @brief Sub-collection of Resource directories residing in the "/Resources/GUI/Screens" path.
 		* 
 		* Acts as a storage of all Screen prefab GameObjects.
-		* export:xx
 		*/
 		//================================================================
 		public class Screens

@@ -7,7 +7,6 @@ namespace ResourceCollection
 	* @class ResourceCollection-StateMachine
 	* @brief Sub-collection of Resource directories residing in the "/Resources/StateMachine/" path.
 	*
-	* @export:xx
 	*/
 	//================================================================
 	public static class StateMachine
@@ -25,7 +24,6 @@ namespace ResourceCollection
 	* @brief Sub-collection of Resource directories residing in the "/Resources/Routes/" path.
 	*
 	* This sub-collection stores custom route configurations.
-	* @export:0x
 	*/
 	//================================================================
 	public static class Routes
@@ -45,7 +43,6 @@ namespace ResourceCollection
 	* @brief Sub-collection of Resource directories residing in the "/Resources/Input/" path.
 	* 
 	* Acts as a storage of all InputMethod prefab GameObjects.
-	* export:xx
 	*/
 	//================================================================
 	public static class Input
@@ -66,7 +63,6 @@ namespace ResourceCollection
 	* @brief Sub-collection of Resource directories residing in the "/Resources/Cameras/" path.
 	* 
 	* Acts as a storage of all CameraBehaviour prefab GameObjects.
-	* export:xx
 	*/
 	//================================================================
     public static class Cameras
@@ -82,7 +78,6 @@ namespace ResourceCollection
 	* @brief Sub-collection of Resource directories residing in the "/Resources/Prefabs/" path.
 	*
 	* Acts as a storage of all Player object prefab GameObjects.
-	* export:xx
 	*/
 	//================================================================
 	public static class Players
